@@ -1,0 +1,16 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace BRARALOR.administrator.core.advertisements
+{
+    public partial class advertisements_view : System.Web.UI.Page
+    {
+        public static int Id = 0;
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if(RouteData.Values["Id"] != null) int.TryParse(RouteData.Values["Id"].ToString(), out Id);
+        }
+    }
+}

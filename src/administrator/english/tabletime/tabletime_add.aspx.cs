@@ -1,0 +1,33 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace BRARALOR.administrator.english.tabletime
+{
+    public partial class tabletime_add : System.Web.UI.Page
+    {
+        /// <summary>
+        /// Set on every load; 0 means no item number was given in the route, or it could not be
+        /// read as a number.
+        /// </summary>
+        public static int Id;
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            // Reset first so the value from an earlier load is not kept when this route has no
+            // valid number.
+            Id = 0;
+            if (RouteData.Values["Id"] != null)
+            {
+                int _Id;
+                // A failed parse leaves _Id at 0, so text that is not a number counts the same as
+                // no number.
+                int.TryParse(RouteData.Values["Id"].ToString(), out _Id);
+                if (_Id != 0)
+                {
+                    Id = _Id;
+                }
+            }
+        }
+    }
+}

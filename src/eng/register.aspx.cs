@@ -1,0 +1,18 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace BRARALOR.eng
+{
+    public partial class register : System.Web.UI.Page
+    {
+        /// <summary>
+        /// Static title; the form itself is in the markup.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            Page.Title = "Đăng ký thành viên";
+        }
+    }
+}
