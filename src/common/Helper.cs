@@ -119,5 +119,16 @@ namespace BRARALOR.common
             url = vpd.VirtualPath;//make sure you get right path
             return url;
         }
+
+        /// <summary>
+        /// The same for a route that takes no values.
+        /// </summary>
+        public static string VirtualUrl(string routingName)
+        {
+            string url = string.Empty;
+            var vpd = RouteTable.Routes.GetVirtualPath(null, routingName, new RouteValueDictionary());
+            url = vpd.VirtualPath;//make sure you get right path
+            return url;
+        }
     }
 }

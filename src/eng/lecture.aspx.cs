@@ -101,9 +101,9 @@ namespace BRARALOR.eng
                 {
                     if (!string.IsNullOrEmpty(username))
                     {
-                        // Finds the member by decrypting every stored username and comparing it;
+                        // Finds the member by its encrypted username;
                         // .options is read straight off the result.
-                        var member = repository.Get<core_user>(m => Extension.Decrypt(m.username, true).Equals(username)).options;
+                        var member = repository.Get<core_user>(m => m.username.Equals(Extension.Encrypt(username, true))).options;
                         // Access is granted only if the member's options value equals one of the
                         // comma-separated entries, e.g. code "A,B" admits "B".
                         if (code.ToString().Split(',').Contains(member))

@@ -3,8 +3,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using BRARALOR.eng.code;
-using BradeLix;
-using VelraTra;
+using VQModel;
+using VQData;
 
 namespace BRARALOR.eng
 {
@@ -39,7 +39,7 @@ namespace BRARALOR.eng
             if (_test != null)
             {
                 this.Page.Title = _test.title;
-                var _gTicket = VelraTra.Extension.GetTicket();
+                var _gTicket = VQData.Extension.GetTicket();
                 ltrDethi.Text = _test.title;
                 // A test that requires a request sends anonymous visitors to the login page.
                 // Otherwise the user name is filled in only when a ticket exists.

@@ -4,8 +4,8 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using VelraTra;
-using BradeLix;
+using VQData;
+using VQModel;
 
 namespace BRARALOR.eng
 {

@@ -109,7 +109,6 @@ namespace BRARALOR.eng.handlers
                                     subUrl = Helper.VirtualUrl("client-introduction", "introductionId", s.introduction_id, "iTitle", Helper.ConvertUnicodeToASCII(s.title))
                                 })
                     });
-                cl.Dispose();
 
                 #endregion
 
@@ -137,6 +136,7 @@ namespace BRARALOR.eng.handlers
                 data.Add("username", username);
                 layer.Dispose();
                 layer.RenderWrite(data);
+                cl.Dispose();
             }
             #endregion
 

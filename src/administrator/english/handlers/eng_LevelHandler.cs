@@ -104,8 +104,8 @@ namespace BRARALOR.administrator.english.handlers {
             }
             var list2 = list.OrderByDescending(c => c.date).Select(c => new { c.id, c.test_id, c.username, c.point, level = Level(c.point.Value), c.date });
             result.Add("list", list2);
-            bl.Dispose();
             bl.RenderWrite(result);
+            bl.Dispose();
 
 
         }

@@ -166,8 +166,8 @@ namespace BRARALOR.administrator.english.handlers
                        orderby c.@orderby descending
                        select new { c.test_id, c.course_id, c.code, c.title, c.description, c.images, c.files, c.time, c.isrequest, c.@orderby, c.active };
             dataTable.Add("list", test);
-            bl.Dispose();
             bl.RenderWrite(dataTable);
+            bl.Dispose();
         }
         #endregion
 

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using VelraTra;
-using BradeLix;
+using VQData;
+using VQModel;
 using BRARALOR.common;
 
 namespace BRARALOR.eng.templates.home
@@ -45,9 +45,9 @@ namespace BRARALOR.eng.templates.home
                                                     ),
                             Type = !string.IsNullOrEmpty(l.code)  ? "member" : "free",
                         });
-            layer.Dispose();
             rptLecture.DataSource = _list;
             rptLecture.DataBind();
+            layer.Dispose();
         }
     }
 }

@@ -6,8 +6,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using BRARALOR.common;
 
-using BradeLix;
-using VelraTra;
+using VQModel;
+using VQData;
 
 namespace BRARALOR.eng.templates.home
 {

@@ -1,0 +1,1 @@
+<%@ Application Inherits="BRARALOR.Global" Language="C#" %>

@@ -1,0 +1,7 @@
+namespace BRARALOR.eng.templates.course
+{
+    public partial class table
+    {
+        protected global::System.Web.UI.WebControls.Repeater rptTable;
+    }
+}

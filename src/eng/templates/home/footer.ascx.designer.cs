@@ -1,0 +1,9 @@
+namespace BRARALOR.eng.templates.home
+{
+    public partial class footer
+    {
+        protected global::System.Web.UI.WebControls.Literal ltrInfoCompany;
+
+        protected global::System.Web.UI.WebControls.Repeater rptLecture;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRARALOR.eng
+{
+    public partial class testdetail
+    {
+        protected global::System.Web.UI.WebControls.Literal ltrDethi;
+    }
+}
