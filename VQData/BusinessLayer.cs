@@ -31,7 +31,12 @@ namespace VQData
         {
             IQueryable<T> rows = context.GetTable<T>();
             if (where != null) rows = rows.Where(where);
-            if (orderBy != null) rows = rows.OrderBy(orderBy);
+            if (orderBy != null)
+            {
+                // LINQ to SQL can't order by object: order by the column itself.
+                Expression key = orderBy.Body.NodeType == ExpressionType.Convert ? ((UnaryExpression)orderBy.Body).Operand : orderBy.Body;
+                rows = rows.Provider.CreateQuery<T>(Expression.Call(typeof(Queryable), "OrderBy", new[] { typeof(T), key.Type }, rows.Expression, Expression.Quote(Expression.Lambda(key, orderBy.Parameters))));
+            }
             if (skip.HasValue) rows = rows.Skip(skip.Value);
             if (take.HasValue) rows = rows.Take(take.Value);
             return rows.Select(selector).ToList();

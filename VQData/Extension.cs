@@ -34,6 +34,7 @@ namespace VQData
         /// </summary>
         public static void SetAuthCookie(string userName, string userData, bool persistent)
         {
+            FormsAuthentication.Initialize();
             DateTime now = DateTime.Now;
             FormsAuthenticationTicket ticket = new FormsAuthenticationTicket(1, userName, now, now.Add(FormsAuthentication.Timeout), persistent, userData ?? string.Empty, FormsAuthentication.FormsCookiePath);
             HttpCookie cookie = new HttpCookie(FormsAuthentication.FormsCookieName, FormsAuthentication.Encrypt(ticket));

@@ -8,11 +8,13 @@ namespace VQModel
     /// </summary>
     internal static class Connection
     {
+        private static readonly ConnectionStringSettings Setting = ConfigurationManager.ConnectionStrings["VQModel"];
+        private static readonly DbProviderFactory Factory = DbProviderFactories.GetFactory(Setting.ProviderName);
+
         public static DbConnection Create()
         {
-            ConnectionStringSettings setting = ConfigurationManager.ConnectionStrings["VQModel"];
-            DbConnection connection = DbProviderFactories.GetFactory(setting.ProviderName).CreateConnection();
-            connection.ConnectionString = setting.ConnectionString;
+            DbConnection connection = Factory.CreateConnection();
+            connection.ConnectionString = Setting.ConnectionString;
             return connection;
         }
     }

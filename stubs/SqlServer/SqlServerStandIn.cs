@@ -189,17 +189,25 @@ namespace SqlServerStandIn
         #region T-SQL rewriting
 
         private static readonly Regex Identity = new Regex(@"\s*SELECT CONVERT\(Int,\s*SCOPE_IDENTITY\(\)\)", RegexOptions.IgnoreCase);
+        private static readonly Regex ToText = new Regex(@"CONVERT\(NVarChar(\(\w+\))?,", RegexOptions.IgnoreCase);
         private static readonly Regex Top = new Regex(@"SELECT\s+TOP\s*\(\s*([^()]+?)\s*\)\s*", RegexOptions.IgnoreCase);
 
         /// <summary>
         /// The identity read-back after an INSERT becomes its own statement on last_insert_rowid(); each SELECT TOP (n) loses its TOP and gets LIMIT n at the
-        /// end of its own query (the closing parenthesis of its subquery, or the end of the statement).
+        /// end of its own query (the closing parenthesis of its subquery, or the end of the statement);
+        /// CONVERT(NVarChar[(n)], x) becomes CAST(x AS TEXT).
         /// </summary>
         public static string Rewrite(string sql)
         {
             if (string.IsNullOrEmpty(sql)) return sql;
             sql = Identity.Replace(sql, ";\nSELECT last_insert_rowid()");
             Match m;
+            while ((m = ToText.Match(sql)).Success)
+            {
+                int start = m.Index + m.Length;
+                int end = EndOfQuery(sql, start);
+                sql = sql.Substring(0, m.Index) + "CAST(" + sql.Substring(start, end - start) + " AS TEXT" + sql.Substring(end);
+            }
             while ((m = Top.Match(sql)).Success)
             {
                 string count = m.Groups[1].Value;

@@ -10,6 +10,7 @@
      <select name=S> from data[selects[S]] and <span id=C> with checkboxes name=C from data[checks[C]] ({id,title,check});
      on submit POSTs add_faq = JSON of the item overlaid with the inputs (key = id; single checkboxes true/false,
      *_array checkboxes as arrays, number inputs and numeric selects as numbers, empty as null), then goes to base.
+     Options: key, form (default 'form'), item, loaded(data, item) (called once filled).
    Admin.view({ handler, name, id, base }) shows the fields of data[item] in #view.
    Admin.post(url, params, cb) -> cb(responseText); Admin.json(url, params, cb) -> cb(parsed response);
    Admin.id() -> the number ending the URL (0 if none). */
