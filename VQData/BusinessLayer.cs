@@ -20,7 +20,7 @@ namespace VQData
         /// </summary>
         public IList<object> List<T>(Expression<Func<T, object>> selector) where T : class
         {
-            return context.GetTable<T>().Select(selector).ToList();
+            return context.GetTable<T>().Select(Translatable(selector)).ToList();
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace VQData
             }
             if (skip.HasValue) rows = rows.Skip(skip.Value);
             if (take.HasValue) rows = rows.Take(take.Value);
-            return rows.Select(selector).ToList();
+            return rows.Select(Translatable(selector)).ToList();
         }
 
         /// <summary>

@@ -41,7 +41,25 @@ namespace VQData
         /// </summary>
         public object Get<T>(Expression<Func<T, bool>> predicate, Expression<Func<T, object>> selector) where T : class
         {
-            return context.GetTable<T>().Where(predicate).Select(selector).FirstOrDefault();
+            return context.GetTable<T>().Where(predicate).Select(Translatable(selector)).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Mono's LINQ to SQL can't translate string.IsNullOrEmpty inside a condition; it gets the same test spelt out.
+        /// </summary>
+        protected static Expression<Func<T, object>> Translatable<T>(Expression<Func<T, object>> selector)
+        {
+            return (Expression<Func<T, object>>)new NullOrEmpty().Visit(selector);
+        }
+
+        private class NullOrEmpty : ExpressionVisitor
+        {
+            protected override Expression VisitMethodCall(MethodCallExpression node)
+            {
+                if (node.Method.DeclaringType != typeof(string) || node.Method.Name != "IsNullOrEmpty") return base.VisitMethodCall(node);
+                Expression text = Visit(node.Arguments[0]);
+                return Expression.OrElse(Expression.Equal(text, Expression.Constant(null, typeof(string))), Expression.Equal(text, Expression.Constant(string.Empty)));
+            }
         }
 
         /// <summary>

@@ -25,10 +25,10 @@
     <p><button type="button" onclick="addFavorite()">Add to favourites</button> <span id="favorite"></span></p>
     <% } %>
     <h2>Questions</h2>
-    <div id="questions"></div>
+    <form id="questions"></form>
     <button type="button" onclick="mark('result_question', 'question_id', 'q')">Check questions</button>
     <h2>Exercises</h2>
-    <div id="excercises"></div>
+    <form id="excercises"></form>
     <button type="button" onclick="mark('result_excercise', 'excercise_id', 'e')">Check exercises</button>
     <% } %>
     <h2>Related lectures</h2>

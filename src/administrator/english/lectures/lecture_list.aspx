@@ -2,7 +2,7 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_backend" runat="server">
     <h2>Lectures</h2>
     <a href="/admin/english/lecture/add">Add lecture</a> | <a href="/admin/english/table">Topics</a>
-    <form id="search" onsubmit="lectures.load({ search_lecture: 1, keyword: this.keyword.value }); return false;">
+    <form id="search" onsubmit="lectures.load({ search_lecture: 1, keyword: this.elements.keyword.value }); return false;">
         <input type="text" name="keyword" /> <button type="submit">Search</button>
     </form>
     <div id="list"></div>

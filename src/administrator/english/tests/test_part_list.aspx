@@ -2,7 +2,7 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_backend" runat="server">
     <h2>Test parts</h2>
     <a href="/admin/english/test/part/add">Add part</a> | <a href="/admin/english/test">My tests</a>
-    <form id="search" onsubmit="parts.load({ search_part: 1, keyword: this.keyword.value }); return false;">
+    <form id="search" onsubmit="parts.load({ search_part: 1, keyword: this.elements.keyword.value }); return false;">
         <input type="text" name="keyword" /> <button type="submit">Search</button>
     </form>
     <div id="list"></div>
