@@ -24,7 +24,7 @@ namespace Tests
     {
         private const string Login = "admin/login/handler", Membership = "admin/membership/handler", Categories = "admin/category/handler",
             Tags = "admin/tag/handler", Lectures = "admin/english/lecture/handler", Questions = "admin/english/question/handler",
-            Codes = "admin/english/code/handler", Tests = "admin/english/test/handler", Success = "Success", Done = "Thực thi thành công !";
+            Codes = "admin/english/code/handler", Tests = "admin/english/test/handler", Courses = "admin/english/course/handler", Success = "Success", Done = "Thực thi thành công !";
         private static readonly JavaScriptSerializer Json = new JavaScriptSerializer();
         private readonly Site site;
         private readonly string u = Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -477,11 +477,13 @@ namespace Tests
             Browser admin = site.Admin();
             string sub = null, topic = "topic " + u, question = Question(admin, "lecture question " + u), code = "L" + u;
             Assert.Equal(Success, admin.Post(Codes, "add_code", Json.Serialize(new { code, title = "Code " + u })));
-            Crud(admin, Lectures, "table", "table_id", "title", Fields("table_id", 0, "title", topic, "parent", null, "level", "Beginning",
+            Assert.Equal(Success, admin.Post(Courses, "add_course", Json.Serialize(new { course_id = 0, title = "topic course " + u, active = true })));
+            object course = Row(admin.Post(Courses, "list_course", "1"), "title", "topic course " + u)["course_id"];
+            Crud(admin, Lectures, "table", "table_id", "title", Fields("table_id", 0, "title", topic, "parent", null, "course_id", course, "level", "Beginning",
                 "orderby", 1, "active", true), "Success Full", pages: "admin/english/table", find: new[] { "search_table", "1", "keyword", topic }, more: tid =>
                 {
                     Assert.True(Checked(View(admin, Lectures, "table", tid)["level"], "Beginning"));
-                    Assert.Equal("Success Full", admin.Post(Lectures, "add_table", Json.Serialize(new { table_id = 0, title = "sub " + u, parent = int.Parse(tid), active = true })));
+                    Assert.Equal("Success Full", admin.Post(Lectures, "add_table", Json.Serialize(new { table_id = 0, title = "sub " + u, parent = int.Parse(tid), course_id = course, active = true })));
                     sub = Convert.ToString(Row(admin.Post(Lectures, "search_table", "1", "keyword", "sub " + u), "title", topic + " edited &#10137; sub " + u)["table_id"]);
                     Assert.NotNull(Row(admin.Post(Lectures, "cmd", "Photos"), "id", question));
                     Crud(admin, Lectures, "lecture", "lecture_id", "title", Fields("lecture_id", 0, "title", "lecture " + u, "table_id", int.Parse(sub),
@@ -495,6 +497,7 @@ namespace Tests
                         });
                 });
             Assert.Null(Item(admin, Lectures, "table", sub));
+            admin.Post(Courses, "delete_course", course.ToString());
         }
 
         [Fact]
@@ -527,7 +530,7 @@ namespace Tests
         {
             Browser admin = site.Admin();
             string h = "admin/english/excercise/handler", lecture = "excercise lecture " + u;
-            Assert.Equal("Success Full", admin.Post(Lectures, "add_lecture", Json.Serialize(new { lecture_id = 0, title = lecture, active = true })));
+            Assert.Equal("Success Full", admin.Post(Lectures, "add_lecture", Json.Serialize(new { lecture_id = 0, title = lecture, active = false })));
             string lid = Convert.ToString(Row(admin.Post(Lectures, "search_lecture", "1", "keyword", lecture), "title", lecture)["lecture_id"]);
             Crud(admin, h, "excercise", "excercise_id", "title", Fields("excercise_id", 0, "lecture_id", int.Parse(lid), "title", "excercise " + u,
                 "question", "2 + 2", "answer", "4", "orderby", 1, "active", true), Success, more: id =>
@@ -535,6 +538,7 @@ namespace Tests
                     Assert.True(Checked(View(admin, h, "excercise", id)["lecture"], lid));
                     Assert.Equal(lecture, Row(admin.Post(h, "search_excercise", "1", "keyword", "excercise " + u), "excercise_id", id)["lecture"]);
                 });
+            admin.Post(Lectures, "delete_lecture", lid, "page", "1");
         }
 
         [Fact]
@@ -581,7 +585,7 @@ namespace Tests
         public void A21_CourseAndPractice_AddEditViewListLockDelete()
         {
             Browser admin = site.Admin();
-            string h = "admin/english/course/handler";
+            string h = Courses;
             Crud(admin, h, "course", "course_id", "title", Fields("course_id", 0, "title", "course " + u, "description", "TOEIC", "orderby", 1,
                 "ismenu", true, "ishome", true, "active", true), Success, more: cid =>
                     Crud(admin, h, "practice", "practice_id", "title", Fields("practice_id", 0, "course_id", int.Parse(cid), "title", "practice " + u,

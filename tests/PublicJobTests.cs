@@ -174,7 +174,7 @@ namespace Tests
 
             string subTopic = site.Browser().Get("chu-de/2/toeic-course/tenses");
             Assert.Contains("<h1>Tenses</h1>", subTopic);
-            Assert.DoesNotContain("<h3>", subTopic.Substring(subTopic.IndexOf("<h1>Tenses</h1>")));
+            Assert.DoesNotContain("<div data-id=", subTopic);
             Assert.Contains("<a href=\"/bai-giang/2/toeic-course/tenses/past-simple\">Past Simple</a> (Beginning, member)", subTopic);
         }
 

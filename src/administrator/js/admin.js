@@ -9,7 +9,7 @@
      POSTs view_faq=1&Id=id, fills the inputs of #form named after the fields of data[item] (item default name),
      <select name=S> from data[selects[S]] and <span id=C> with checkboxes name=C from data[checks[C]] ({id,title,check});
      on submit POSTs add_faq = JSON of the item overlaid with the inputs (key = id; single checkboxes true/false,
-     *_array checkboxes as arrays, number inputs and numeric selects as numbers, empty as null), then goes to base.
+     *_array and *_array_id checkboxes as arrays, number inputs and numeric selects as numbers, empty as null), then goes to base.
      Options: key, form (default 'form'), item, loaded(data, item) (called once filled).
    Admin.view({ handler, name, id, base }) shows the fields of data[item] in #view.
    Admin.post(url, params, cb) -> cb(responseText); Admin.json(url, params, cb) -> cb(parsed response);
@@ -79,7 +79,7 @@ var Admin = {
             for (var i = 0; i < f.elements.length; i++) {
                 var e = f.elements[i], n = e.name, v = e.value;
                 if (!n) continue;
-                if (/_array$/.test(n)) { if (!(r[n] instanceof Array)) r[n] = []; if (e.checked) r[n].push(v); }
+                if (/_array(_id)?$/.test(n)) { if (!(r[n] instanceof Array)) r[n] = []; if (e.checked) r[n].push(v); }
                 else r[n] = e.type == 'checkbox' ? e.checked : v === '' ? null
                     : e.type == 'number' || (e.tagName == 'SELECT' && /^-?\d+$/.test(v)) ? +v : v;
             }

@@ -22,7 +22,6 @@
 <asp:Content ID="Content2" ContentPlaceHolderID="Script_backend" runat="server">
     <script>
         var h = '/admin/english/lecture/handler';
-        function checked(n) { return [].map.call(document.querySelectorAll('input[name=' + n + ']:checked'), function (e) { return e.value; }); }
         function questions(f) {
             Admin.json(h, { cmd: f }, function (d) {
                 document.getElementById('question_array_id').innerHTML = d.map(function (a) {
@@ -30,15 +29,6 @@
                 }).join('');
             });
         }
-        var post = Admin.post;
-        Admin.post = function (u, p, cb) {
-            if (p.add_lecture) {
-                var r = JSON.parse(p.add_lecture);
-                r.question_array_id = checked('question_array_id'); r.code_array_id = checked('code_array_id');
-                p.add_lecture = JSON.stringify(r);
-            }
-            post(u, p, cb);
-        };
         Admin.form({ handler: h, name: 'lecture', id: <%= Id %>, base: '/admin/english/lecture',
             selects: { table_id: 'table', format: 'format' }, checks: { question_array_id: 'question', code_array_id: 'code' } });
     </script>

@@ -23,15 +23,6 @@
                 }).join('');
             });
         }
-        var post = Admin.post;
-        Admin.post = function (u, p, cb) {
-            if (p.add_part) {
-                var r = JSON.parse(p.add_part);
-                r.question_array_id = [].map.call(document.querySelectorAll('input[name=question_array_id]:checked'), function (e) { return e.value; });
-                p.add_part = JSON.stringify(r);
-            }
-            post(u, p, cb);
-        };
         Admin.form({ handler: h, name: 'part', id: <%= Id %>, base: '/admin/english/test/part',
             selects: { test_id: 'test', format: 'format' }, checks: { question_array_id: 'question' } });
     </script>
