@@ -24,7 +24,8 @@ namespace Tests
     {
         private const string Login = "admin/login/handler", Membership = "admin/membership/handler", Categories = "admin/category/handler",
             Tags = "admin/tag/handler", Lectures = "admin/english/lecture/handler", Questions = "admin/english/question/handler",
-            Codes = "admin/english/code/handler", Tests = "admin/english/test/handler", Courses = "admin/english/course/handler", Success = "Success", Done = "Thực thi thành công !";
+            Codes = "admin/english/code/handler", Tests = "admin/english/test/handler", Courses = "admin/english/course/handler",
+            Success = "Success", Done = "Thực thi thành công !";
         private static readonly JavaScriptSerializer Json = new JavaScriptSerializer();
         private readonly Site site;
         private readonly string u = Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -158,9 +159,9 @@ namespace Tests
                     Assert.Equal(cat, item["category"]);
                     Assert.Equal(tag, item["tag"]);
                     Assert.True(Checked(view["category"], cat) && Checked(view["category_checkbox"], cat) && Checked(view["tag_checkbox"], tag));
-                    Dictionary<string, object> page = Obj(admin.Post(h, "list_" + name, "1", "page", "1"));
-                    Assert.True((int)page["totalPage"] >= 1);
-                    Assert.NotNull(Row(admin.Post(h, "list_" + name, "1", "page", "1"), name + "_id", id));
+                    string page = admin.Post(h, "list_" + name, "1", "page", "1");
+                    Assert.True((int)Obj(page)["totalPage"] >= 1);
+                    Assert.NotNull(Row(page, name + "_id", id));
                 });
         }
 
@@ -169,13 +170,14 @@ namespace Tests
         /// </summary>
         private sealed class Smtp : IDisposable
         {
-            private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 2525);
+            private TcpListener listener;
             private readonly BlockingCollection<string> mails = new BlockingCollection<string>();
 
             public Smtp()
             {
                 for (int i = 0; ; i++)
                 {
+                    listener = new TcpListener(IPAddress.Loopback, 2525);
                     try { listener.Start(); break; }
                     catch (SocketException) { if (i == 60) throw; Thread.Sleep(1000); }
                 }
@@ -424,8 +426,7 @@ namespace Tests
             Assert.Null(Row(admin.Post(Membership, "delete_role", rid), "role_id", rid));
         }
 
-        [Fact(Skip = "UploadsHandler.PhysicalPath (src/administrator/core/handlers/UploadsHandler.cs) turns every '/' into '\\', so on Linux "
-            + "each path falls outside the site root and every request answers \"Error: Access to the path is denied.\"")]
+        [Fact]
         public async Task A12_Files_UploadListAddFolderDelete()
         {
             string h = "admin/files/handler", folder = "uploads/a12" + u;

@@ -315,11 +315,14 @@ namespace Tests
             Browser browser = site.Browser();
             Assert.Contains("register()", browser.Get("dang-ky"));
             Assert.Equal("Success", Register(browser, "p16member"));
-            string name = "p16member".Encrypt(true);
-            core_user user = Stored<core_user>(u => u.username == name);
-            Assert.Equal("secret1".Encrypt(true), user.password);
-            Assert.Equal("p16member@school.example".Encrypt(true), user.email);
+            core_user user;
+            using (var layer = new UILayer<CoreModelDataContext>()) user = layer.List<core_user>().OrderByDescending(u => u.user_id).First();
+            Assert.NotEqual("p16member", user.username);
+            Assert.NotEqual("secret1", user.password);
+            Assert.DoesNotContain("@", user.email);
             Assert.True(user.active);
+            Assert.Equal("Success", browser.Post(Master, "login", "1", "username", "p16member", "password", "secret1"));
+            Assert.Contains("\"email\":\"p16member@school.example\"", browser.Get(Master + "?master=1"));
             Assert.Equal("Exist", Register(browser, "p16member", "another@school.example"));
         }
 

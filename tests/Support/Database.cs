@@ -5,30 +5,30 @@ using System.IO;
 namespace Tests.Support
 {
     /// <summary>
-    /// A temporary SQLite database made from src/App_Data/schema.sql plus tests/data.sql, in a folder that
+    /// A temporary SQLite database made from src/App_Data/schema.sql (plus tests/data.sql for the site), in a folder that
     /// becomes the DataDirectory of this test process.
     /// </summary>
     public static class Database
     {
         public static readonly string Root = FindRoot();
 
-        public static string Create(string folder)
+        public static string Create(string folder, bool withData = true)
         {
             Directory.CreateDirectory(folder);
             string file = Path.Combine(folder, "site.db");
             if (File.Exists(file)) File.Delete(file);
             Sqlite(file, Path.Combine(Root, "src", "App_Data", "schema.sql"));
-            Sqlite(file, Path.Combine(Root, "tests", "data.sql"));
+            if (withData) Sqlite(file, Path.Combine(Root, "tests", "data.sql"));
             return file;
         }
 
         /// <summary>
-        /// A fresh database as the DataDirectory of the contexts made in this process.
+        /// A fresh database, schema only, as the DataDirectory of the contexts made in this process.
         /// </summary>
         public static void UseFresh()
         {
             string folder = Path.Combine(Path.GetTempPath(), "brararlor-tests-" + Guid.NewGuid().ToString("N"));
-            Create(folder);
+            Create(folder, false);
             AppDomain.CurrentDomain.SetData("DataDirectory", folder);
         }
 

@@ -27,7 +27,7 @@ namespace BRARALOR.administrator.core.handlers
                     var fname = ufile.FileName;
                     var fi = new FileInfo(fname.ToLower());
                     var actualFileName = Path.GetFileNameWithoutExtension(fi.Name).StripUnicode() + fi.Extension;
-                    ufile.SaveAs(fileUploadRoot + "\\" + actualFileName);
+                    ufile.SaveAs(Path.Combine(fileUploadRoot, actualFileName));
                     string result_str = ShowFileByFolder(fuploadFolder);
                     context.Response.Write(result_str);
                 }
@@ -191,13 +191,13 @@ namespace BRARALOR.administrator.core.handlers
         {
             string physical_path=string.Empty;
             physical_path = HttpRuntime.AppDomainAppPath + dir;
-            physical_path = physical_path.Replace("/", "\\");
+            physical_path = physical_path.Replace('\\', Path.DirectorySeparatorChar).Replace('/', Path.DirectorySeparatorChar);
             string root = Path.GetFullPath(HttpRuntime.AppDomainAppPath);
-            if (!root.EndsWith("\\"))
-                root += "\\";
+            if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                root += Path.DirectorySeparatorChar;
             physical_path = Path.GetFullPath(physical_path);
             if (!physical_path.StartsWith(root, StringComparison.OrdinalIgnoreCase)
-                && !(physical_path + "\\").Equals(root, StringComparison.OrdinalIgnoreCase))
+                && !(physical_path + Path.DirectorySeparatorChar).Equals(root, StringComparison.OrdinalIgnoreCase))
                 throw new UnauthorizedAccessException("Access to the path is denied.");
             return physical_path;
         }
