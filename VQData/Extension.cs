@@ -9,6 +9,8 @@ namespace VQData
 {
     public static class Extension
     {
+        private static readonly string SecurityKey = ConfigurationManager.AppSettings["SecurityKey"];
+
         #region Authentication
 
         /// <summary>
@@ -79,7 +81,7 @@ namespace VQData
 
         private static TripleDESCryptoServiceProvider Provider(bool useHashing)
         {
-            byte[] key = Encoding.UTF8.GetBytes(ConfigurationManager.AppSettings["SecurityKey"]);
+            byte[] key = Encoding.UTF8.GetBytes(SecurityKey);
             if (useHashing)
             {
                 using (MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider())

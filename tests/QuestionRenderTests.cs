@@ -75,7 +75,7 @@ namespace Tests
         }
 
         [Fact]
-        public void LectureQuestions_EveryFormatsInputsAreMarkedTrueByResultQuestion_AWrongChoiceFalse()
+        public void LectureQuestions_InputsOfEveryFormatAreMarkedTrueByResultQuestion_AWrongChoiceFalse()
         {
             string shown = site.Browser().Post("eng/lecture/handler", "view_question", "1", "Id", "3");
             Mark("eng/lecture/handler", "result_question", "3", Serializer.Deserialize<List<Dictionary<string, string>>>(shown), "3_2");
