@@ -4,9 +4,9 @@ INSERT INTO core_category (category_id, parent, title, options, active, ismenu, 
 (2, 1, 'Events', 'news', 1, 1, 0, 1, '', ''),
 (3, NULL, 'About Us', 'introduction', 1, 1, 0, 1, '', '');
 
-INSERT INTO core_new (news_id, category_id, title, description, contents, images, createdate, publishdate, hit, ishot, isspecial, ishome, active) VALUES
-(1, 1, 'Summer Classes Open', 'Enrol now', '<p>Summer classes start in June.</p>', '', '01/05/2026', '2026-05-01', 0, 1, 1, 1, 1),
-(2, 1, 'Exam Results Published', 'See your score', '<p>Results are online.</p>', '', '02/05/2026', '2026-05-02', 0, 0, 0, 1, 1);
+INSERT INTO core_new (news_id, category_id, category, tag, title, description, contents, images, createdate, publishdate, hit, ishot, isspecial, ishome, active) VALUES
+(1, 1, '1', '', 'Summer Classes Open', 'Enrol now', '<p>Summer classes start in June.</p>', '', '01/05/2026', '2026-05-01', 0, 1, 1, 1, 1),
+(2, 1, '1', '', 'Exam Results Published', 'See your score', '<p>Results are online.</p>', '', '02/05/2026', '2026-05-02', 0, 0, 0, 1, 1);
 
 INSERT INTO core_introduction (introduction_id, category_id, title, contents, "date", metakeyword, metadescription, hit, orderby, ishome, active) VALUES
 (1, 3, 'Our Center', '<p>Founded in 2010.</p>', '01/01/2026', 'center', 'About our center', 0, 1, 0, 1);
