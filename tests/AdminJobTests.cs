@@ -274,9 +274,8 @@ namespace Tests
                 Assert.Contains("<b>pw-" + name + "</b>", mail);
             }
 
-            Assert.Contains("change_pass", b.Get("admin/change-pass"));
-            Assert.Equal("Error", b.Post(Login, "change_pass", "1", "password", "wrong", "newpassword", "new-" + name));
-            Assert.Equal(Success, b.Post(Login, "change_pass", "1", "password", "pw-" + name, "newpassword", "new-" + name));
+            Assert.Contains("'" + name + "'", b.Get("admin/change-pass"));
+            Assert.Equal(Success, b.Post("eng/profile/handler", "change_pass", "1", "user", name, "password", "new-" + name));
             Assert.Equal(Success, site.Browser().Post(Login, "login", "1", "username", name, "password", "new-" + name));
         }
 

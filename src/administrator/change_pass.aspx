@@ -1,8 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="BRARALOR.administrator.change_pass" MasterPageFile="~/administrator/backend.Master" %>
 <asp:Content ContentPlaceHolderID="Content_backend" runat="server">
     <form id="form">
-        <input name="password" type="password" placeholder="Password" />
-        <input name="newpassword" type="password" placeholder="New password" />
+        <input name="password" type="password" placeholder="New password" />
         <button type="submit">Change password</button>
         <div id="msg"></div>
     </form>
@@ -10,7 +9,7 @@
 <asp:Content ContentPlaceHolderID="Script_backend" runat="server">
     <script>
         document.getElementById('form').onsubmit = function () {
-            Admin.post('/admin/login/handler', { change_pass: 1, password: this.password.value, newpassword: this.newpassword.value }, function (t) {
+            Admin.post('/eng/profile/handler', { change_pass: 1, user: '<%= HttpUtility.JavaScriptStringEncode(VQData.Extension.GetTicket().Name) %>', password: this.password.value }, function (t) {
                 document.getElementById('msg').textContent = t;
             });
             return false;

@@ -18,16 +18,6 @@ namespace SqlServerStandIn
         {
             return new StandInConnection();
         }
-
-        public override DbCommand CreateCommand()
-        {
-            return new StandInCommand(new SqliteCommand(), null);
-        }
-
-        public override DbParameter CreateParameter()
-        {
-            return new SqliteParameter();
-        }
     }
 
     public sealed class StandInConnection : DbConnection

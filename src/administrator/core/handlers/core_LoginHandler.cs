@@ -1,14 +1,13 @@
 using System;
 using System.Web;
 using System.Web.Routing;
-using System.Web.Security;
 using VQData;
 using VQModel;
 
 namespace BRARALOR.administrator.core.handlers
 {
     /// <summary>
-    /// Admin log in / log out and password change. The ticket carries the plain username and the role id.
+    /// Admin log in / log out. The ticket carries the plain username and the role id.
     /// </summary>
     public class core_LoginHandler : IHttpHandler, IRouteHandler
     {
@@ -49,34 +48,6 @@ namespace BRARALOR.administrator.core.handlers
             if (!string.IsNullOrEmpty(logout))
             {
                 Extension.Logout();
-            }
-
-            #endregion
-
-            #region Change password
-
-            string change_pass = context.Request["change_pass"];
-            if (!string.IsNullOrEmpty(change_pass))
-            {
-                FormsAuthenticationTicket ticket = Extension.GetTicket();
-                string password = context.Request["password"];
-                string newpassword = context.Request["newpassword"];
-                bool isSuccess = false;
-                if (ticket != null && !string.IsNullOrEmpty(password) && !string.IsNullOrEmpty(newpassword))
-                {
-                    string eUsername = ticket.Name.Encrypt(true);
-                    string ePassword = password.Encrypt(true);
-                    BusinessLayer<CoreModelDataContext> db = new BusinessLayer<CoreModelDataContext>();
-                    core_user vUser = db.Get<core_user>(u => u.username.Equals(eUsername) && u.password.Equals(ePassword) && u.isadmin.Equals(true));
-                    if (vUser != null)
-                    {
-                        vUser.password = newpassword.Encrypt(true);
-                        db.InsertOrUpdate<core_user>(vUser);
-                        isSuccess = true;
-                    }
-                    db.Dispose();
-                }
-                context.Response.Write(isSuccess ? "Success" : "Error");
             }
 
             #endregion
