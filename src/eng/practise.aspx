@@ -1,15 +1,5 @@
-<%@ Page Language="C#" MasterPageFile="~/eng/site.Master" %>
-<%@ Import Namespace="VQData" %>
-<%@ Import Namespace="VQModel" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="BRARALOR.eng.practise" MasterPageFile="~/eng/site.Master" %>
 <asp:Content ContentPlaceHolderID="content" runat="server">
-<%
-    int id;
-    int.TryParse(Convert.ToString(RouteData.Values["practiseId"]), out id);
-    var ui = new UILayer<EnglishModelDataContext>();
-    var p = ui.Get<eng_practice>(o => o.practice_id == id);
-    ui.Dispose();
-    if (p != null) { %>
-    <h1><%= p.title %></h1>
-    <div><%= p.description %></div>
-<% } %>
+    <h1><asp:Literal ID="ltrTitle" runat="server" /></h1>
+    <div><asp:Literal ID="ltrDescription" runat="server" /></div>
 </asp:Content>

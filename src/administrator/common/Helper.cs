@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using System.Net.Mail;
 using System.Text;
-using System.Text.RegularExpressions;
 
 namespace BRARALOR.administrator.common
 {
@@ -30,14 +29,11 @@ namespace BRARALOR.administrator.common
         }
 
         /// <summary>
-        /// Removes diacritics ("đ" becomes "d") and turns runs of spaces into one hyphen, e.g.
-        /// "Bài học 1" becomes "Bai-hoc-1". Used for uploaded file names.
+        /// Turns an uploaded file name into a plain one, as BRARALOR.common.Helper.ConvertUnicodeToASCII does.
         /// </summary>
         public static string StripUnicode(this string text)
         {
-            string strFormD = text.Normalize(NormalizationForm.FormD);
-            string result = Regex.Replace(strFormD, @"\p{IsCombiningDiacriticalMarks}+", string.Empty).Replace('đ', 'd').Replace('Đ', 'D');
-            return Regex.Replace(result.Trim(), @"\s+", "-");
+            return BRARALOR.common.Helper.ConvertUnicodeToASCII(text);
         }
     }
 }

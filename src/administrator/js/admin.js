@@ -6,12 +6,12 @@
      name + '_id'), el (default 'list'), params (list request, default {list_<name>: 1}), html (fields shown as HTML),
      view: false / lock: false / actions: false (no view link / lock button / links and buttons). Returns {load(params)} (search...).
    Admin.form({ handler, name, id: <%= Id %>, base, selects: { category_id: 'category' }, checks: { tag_array: 'tag_checkbox' } })
-     POSTs view_faq=1&Id=id, fills the inputs of #form named after the fields of data[item] (item default name),
+     POSTs view_faq=1&Id=id, fills the inputs of #form named after the fields of data[name],
      <select name=S> from data[selects[S]] and <span id=C> with checkboxes name=C from data[checks[C]] ({id,title,check});
      on submit POSTs add_faq = JSON of the item overlaid with the inputs (key = id; single checkboxes true/false,
      *_array and *_array_id checkboxes as arrays, number inputs and numeric selects as numbers, empty as null), then goes to base.
-     Options: key, form (default 'form'), item, loaded(data, item) (called once filled).
-   Admin.view({ handler, name, id, base }) shows the fields of data[item] in #view.
+     Options: key, form (default 'form').
+   Admin.view({ handler, name, id, base }) shows the fields of data[name] in #view.
    Admin.post(url, params, cb) -> cb(responseText); Admin.json(url, params, cb) -> cb(parsed response);
    Admin.id() -> the number ending the URL (0 if none). */
 var Admin = {
@@ -61,7 +61,7 @@ var Admin = {
         var f = document.getElementById(o.form || 'form'), item = {}, q = { Id: o.id };
         q['view_' + o.name] = 1;
         Admin.json(o.handler, q, function (d) {
-            item = d[o.item || o.name] || {};
+            item = d[o.name] || {};
             for (var s in o.selects || {}) (d[o.selects[s]] || []).forEach(function (a) { f.elements[s].add(new Option(a.title, a.id, false, a.check)); });
             for (var c in o.checks || {}) document.getElementById(c).innerHTML = (d[o.checks[c]] || []).map(function (a) {
                 return '<label><input type="checkbox" name="' + c + '" value="' + Admin.esc(a.id) + '"' + (a.check ? ' checked' : '') + '> ' + Admin.esc(a.title) + '</label> ';
@@ -71,7 +71,6 @@ var Admin = {
                 if (v == null) continue;
                 if (e.type == 'checkbox') e.checked = !!v; else e.value = v;
             }
-            if (o.loaded) o.loaded(d, item);
         });
         f.onsubmit = function () {
             var r = {}, a = {};
@@ -92,7 +91,7 @@ var Admin = {
     view: function (o) {
         var q = { Id: o.id }; q['view_' + o.name] = 1;
         Admin.json(o.handler, q, function (d) {
-            var it = d[o.item || o.name] || {}, s = '<table border="1">';
+            var it = d[o.name] || {}, s = '<table border="1">';
             for (var k in it) s += '<tr><th>' + k + '</th><td>' + Admin.esc(it[k]) + '</td></tr>';
             document.getElementById(o.el || 'view').innerHTML = s + '</table>' + (o.base ? '<a href="' + o.base + '/edit/' + o.id + '">Edit</a>' : '');
         });

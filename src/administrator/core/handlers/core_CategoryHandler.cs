@@ -45,7 +45,7 @@ namespace BRARALOR.administrator.core.handlers
             string action_list = context.Request["list_category"];
             if (!string.IsNullOrEmpty(action_list))
             {
-                RenderListCategory(context.Request["options"]);
+                RenderListCategory();
             }
 
             #endregion
@@ -58,7 +58,7 @@ namespace BRARALOR.administrator.core.handlers
                 BusinessLayer<CoreModelDataContext> db = new BusinessLayer<CoreModelDataContext>();
                 db.DeleteRecursive<core_category>(action_delete, "parent");
                 db.Dispose();
-                RenderListCategory(context.Request["options"]);
+                RenderListCategory();
             }
 
             #endregion
@@ -71,7 +71,7 @@ namespace BRARALOR.administrator.core.handlers
                 BusinessLayer<CoreModelDataContext> db = new BusinessLayer<CoreModelDataContext>();
                 db.LockUnLock<core_category>(action_lockunlock, "active");
                 db.Dispose();
-                RenderListCategory(context.Request["options"]);
+                RenderListCategory();
             }
 
             #endregion
@@ -108,13 +108,11 @@ namespace BRARALOR.administrator.core.handlers
         /// <summary>
         /// Writes {list} as a tree: each root (parent null or 0) followed by its children, with level = depth.
         /// </summary>
-        private void RenderListCategory(string options)
+        private void RenderListCategory()
         {
             Dictionary<string, object> dic = new Dictionary<string, object>();
             BusinessLayer<CoreModelDataContext> db = new BusinessLayer<CoreModelDataContext>();
-            IQueryable<core_category> query = db.List<core_category>();
-            if (!string.IsNullOrEmpty(options)) query = query.Where(c => c.options.Equals(options));
-            List<core_category> categories = query.OrderByDescending(c => c.orderby).ToList();
+            List<core_category> categories = db.List<core_category>().OrderByDescending(c => c.orderby).ToList();
             db.Dispose();
 
             List<object> list = new List<object>();

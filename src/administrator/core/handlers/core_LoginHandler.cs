@@ -20,15 +20,11 @@ namespace BRARALOR.administrator.core.handlers
             {
                 string username = context.Request["username"];
                 string password = context.Request["password"];
-                core_user vUser = null;
-                if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(password))
-                {
-                    string eUsername = username.Encrypt(true);
-                    string ePassword = password.Encrypt(true);
-                    BusinessLayer<CoreModelDataContext> db = new BusinessLayer<CoreModelDataContext>();
-                    vUser = db.Get<core_user>(u => u.username.Equals(eUsername) && u.password.Equals(ePassword) && u.isadmin.Equals(true) && u.active.Equals(true));
-                    db.Dispose();
-                }
+                string eUsername = username.Encrypt(true);
+                string ePassword = password.Encrypt(true);
+                BusinessLayer<CoreModelDataContext> db = new BusinessLayer<CoreModelDataContext>();
+                core_user vUser = db.Get<core_user>(u => u.username.Equals(eUsername) && u.password.Equals(ePassword) && u.isadmin.Equals(true) && u.active.Equals(true));
+                db.Dispose();
                 if (vUser != null)
                 {
                     Extension.SetAuthCookie(username, Convert.ToString(vUser.role_id), false);
