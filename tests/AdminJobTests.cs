@@ -431,14 +431,14 @@ namespace Tests
             string h = "admin/files/handler", folder = "uploads/a12" + u;
             var form = new MultipartFormDataContent();
             form.Add(new StringContent(folder), "folder_upload");
-            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("hello")), "Filedata", "note.txt");
+            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("hello")), "Filedata", "Ghi chu.txt");
             using (var client = new HttpClient { BaseAddress = site.Address })
-                Assert.Contains("/" + folder + "/note.txt", await (await client.PostAsync(h, form)).Content.ReadAsStringAsync());
+                Assert.Contains("/" + folder + "/ghi-chu.txt", await (await client.PostAsync(h, form)).Content.ReadAsStringAsync());
             Browser admin = site.Admin();
             Assert.Contains(folder, admin.Post(h, "show_folder", "1"));
             Assert.Contains(folder + "b", admin.Post(h, "folder_add", folder + "b"));
-            Assert.Contains("note.txt", admin.Post(h, "show_file", folder));
-            Assert.DoesNotContain("note.txt", admin.Post(h, "deletef", folder + "/note.txt", "select", folder));
+            Assert.Contains("ghi-chu.txt", admin.Post(h, "show_file", folder));
+            Assert.DoesNotContain("ghi-chu.txt", admin.Post(h, "deletef", folder + "/ghi-chu.txt", "select", folder));
         }
 
         [Fact]
@@ -485,6 +485,9 @@ namespace Tests
                     Assert.True(Checked(View(admin, Lectures, "table", tid)["level"], "Beginning"));
                     Assert.Equal("Success Full", admin.Post(Lectures, "add_table", Json.Serialize(new { table_id = 0, title = "sub " + u, parent = int.Parse(tid), course_id = course, active = true })));
                     sub = Convert.ToString(Row(admin.Post(Lectures, "search_table", "1", "keyword", "sub " + u), "title", topic + " edited &#10137; sub " + u)["table_id"]);
+                    Assert.Equal(HttpStatusCode.InternalServerError, admin.Send(Courses, "delete_course", course.ToString()).StatusCode);
+                    admin.Post(Lectures, "list_table", "1", "page", "1");
+                    Assert.Equal("topic course " + u, Row(admin.Post(Lectures, "search_table", "1", "keyword", "sub " + u), "table_id", sub)["course"]);
                     Assert.NotNull(Row(admin.Post(Lectures, "cmd", "Photos"), "id", question));
                     Crud(admin, Lectures, "lecture", "lecture_id", "title", Fields("lecture_id", 0, "title", "lecture " + u, "table_id", int.Parse(sub),
                         "format", "Photos", "question_array_id", new[] { question }, "code_array_id", new[] { code }, "english", "Text", "active", true),
@@ -519,6 +522,7 @@ namespace Tests
                         {
                             Dictionary<string, object> view = View(admin, Tests, "part", pid);
                             Assert.True(Checked(view["test"], tid) && Checked(view["question"], question));
+                            Assert.Equal(HttpStatusCode.InternalServerError, admin.Send(Tests, "delete_test", tid, "page", "1").StatusCode);
                             Assert.Equal(1, Row(admin.Post(Tests, "list_part", "1", "page", "1"), "part_id", pid)["question_id"]);
                             Assert.Null(Item(other, Tests, "part", pid));
                         });
@@ -530,12 +534,14 @@ namespace Tests
         {
             Browser admin = site.Admin();
             string h = "admin/english/excercise/handler", lecture = "excercise lecture " + u;
-            Assert.Equal("Success Full", admin.Post(Lectures, "add_lecture", Json.Serialize(new { lecture_id = 0, title = lecture, active = false })));
+            Assert.Equal("Success Full", admin.Post(Lectures, "add_lecture", Json.Serialize(new { lecture_id = 0, table_id = 1, title = lecture, active = false })));
             string lid = Convert.ToString(Row(admin.Post(Lectures, "search_lecture", "1", "keyword", lecture), "title", lecture)["lecture_id"]);
             Crud(admin, h, "excercise", "excercise_id", "title", Fields("excercise_id", 0, "lecture_id", int.Parse(lid), "title", "excercise " + u,
                 "question", "2 + 2", "answer", "4", "orderby", 1, "active", true), Success, more: id =>
                 {
                     Assert.True(Checked(View(admin, h, "excercise", id)["lecture"], lid));
+                    Assert.Equal(HttpStatusCode.InternalServerError, admin.Send(Lectures, "delete_lecture", lid, "page", "1").StatusCode);
+                    admin.Post(h, "list_excercise", "1", "page", "1");
                     Assert.Equal(lecture, Row(admin.Post(h, "search_excercise", "1", "keyword", "excercise " + u), "excercise_id", id)["lecture"]);
                 });
             admin.Post(Lectures, "delete_lecture", lid, "page", "1");

@@ -14,15 +14,20 @@ namespace Tests
     /// </summary>
     public class DataLayerTests
     {
+        private readonly int course;
+
         public DataLayerTests()
         {
             Database.UseFresh();
+            var layer = new BusinessLayer<EnglishModelDataContext>();
+            course = layer.InsertOrUpdate(new eng_course { title = "Course" }).course_id;
+            layer.Dispose();
         }
 
-        private static int AddTable(string title, int? parent)
+        private int AddTable(string title, int? parent)
         {
             var layer = new BusinessLayer<EnglishModelDataContext>();
-            int id = layer.InsertOrUpdate(new eng_table { title = title, parent = parent, active = true }).table_id;
+            int id = layer.InsertOrUpdate(new eng_table { title = title, parent = parent, course_id = course, active = true }).table_id;
             layer.Dispose();
             return id;
         }
@@ -111,7 +116,7 @@ namespace Tests
         public void GetAndUpdate_TakeAStringIdAndOneColumn()
         {
             var layer = new UILayer<EnglishModelDataContext>();
-            int id = layer.InsertOrUpdate(new eng_lecture { title = "L", hit = 4, active = true }).lecture_id;
+            int id = layer.InsertOrUpdate(new eng_lecture { title = "L", table_id = AddTable("T", null), hit = 4, active = true }).lecture_id;
             layer.Dispose();
 
             object Id = id.ToString();

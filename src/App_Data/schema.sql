@@ -182,7 +182,7 @@ CREATE TABLE eng_test (
 
 CREATE TABLE eng_part (
     part_id INTEGER PRIMARY KEY,
-    test_id INTEGER,
+    test_id INTEGER NOT NULL REFERENCES eng_test(test_id),
     format TEXT,
     question_id TEXT,
     title TEXT,
@@ -196,7 +196,7 @@ CREATE TABLE eng_part (
 
 CREATE TABLE eng_lecture (
     lecture_id INTEGER PRIMARY KEY,
-    table_id INTEGER,
+    table_id INTEGER NOT NULL REFERENCES eng_table(table_id),
     question_id TEXT,
     format TEXT,
     code TEXT,
@@ -218,7 +218,7 @@ CREATE TABLE eng_lecture (
 
 CREATE TABLE eng_table (
     table_id INTEGER PRIMARY KEY,
-    course_id INTEGER,
+    course_id INTEGER NOT NULL REFERENCES eng_course(course_id),
     parent INTEGER,
     "level" TEXT,
     code TEXT,
@@ -298,7 +298,7 @@ CREATE TABLE eng_code (
 
 CREATE TABLE eng_practice (
     practice_id INTEGER PRIMARY KEY,
-    course_id INTEGER,
+    course_id INTEGER NOT NULL REFERENCES eng_course(course_id),
     title TEXT,
     description TEXT
 );
@@ -330,7 +330,7 @@ CREATE TABLE eng_register (
 
 CREATE TABLE eng_excercise (
     excercise_id INTEGER PRIMARY KEY,
-    lecture_id INTEGER,
+    lecture_id INTEGER NOT NULL REFERENCES eng_lecture(lecture_id),
     title TEXT,
     description TEXT,
     question TEXT,

@@ -67,9 +67,10 @@
         }
         function play() {
             var player = document.getElementById('player');
-            if (track < media.length) { player.src = media[track++].mp3; player.play(); }
+            if (track < media.length) { player.src = media[track++].mp3; player.play().catch(function () { }); }
         }
         document.getElementById('player').onended = play;
+        document.getElementById('player').onerror = play;
         post('/eng/test/handler', 'view_test_listen=1&Id=' + testId, function (text) {
             var data = JSON.parse(text);
             media = data.media;

@@ -48,9 +48,17 @@ namespace SqlServerStandIn
             Inner.ChangeDatabase(databaseName);
         }
 
+        /// <summary>
+        /// SQLite enforces REFERENCES only when asked, per connection; SQL Server always does.
+        /// </summary>
         public override void Open()
         {
             Inner.Open();
+            using (var pragma = Inner.CreateCommand())
+            {
+                pragma.CommandText = "PRAGMA foreign_keys = ON";
+                pragma.ExecuteNonQuery();
+            }
         }
 
         public override void Close()

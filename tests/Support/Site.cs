@@ -119,12 +119,20 @@ namespace Tests.Support
         /// </summary>
         public string Post(string url, params string[] fields)
         {
-            var pairs = new List<KeyValuePair<string, string>>();
-            for (int i = 0; i < fields.Length; i += 2) pairs.Add(new KeyValuePair<string, string>(fields[i], fields[i + 1]));
-            HttpResponseMessage response = client.PostAsync(url, new FormUrlEncodedContent(pairs)).Result;
+            HttpResponseMessage response = Send(url, fields);
             string body = response.Content.ReadAsStringAsync().Result;
             Assert.True(response.StatusCode == HttpStatusCode.OK, url + " -> " + (int)response.StatusCode + "\n" + body);
             return body;
+        }
+
+        /// <summary>
+        /// POST as Post does, whatever the status; the response.
+        /// </summary>
+        public HttpResponseMessage Send(string url, params string[] fields)
+        {
+            var pairs = new List<KeyValuePair<string, string>>();
+            for (int i = 0; i < fields.Length; i += 2) pairs.Add(new KeyValuePair<string, string>(fields[i], fields[i + 1]));
+            return client.PostAsync(url, new FormUrlEncodedContent(pairs)).Result;
         }
     }
 

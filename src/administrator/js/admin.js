@@ -9,10 +9,10 @@
      POSTs view_faq=1&Id=id, fills the inputs of #form named after the fields of data[name],
      <select name=S> from data[selects[S]] and <span id=C> with checkboxes name=C from data[checks[C]] ({id,title,check});
      on submit POSTs add_faq = JSON of the item overlaid with the inputs (key = id; single checkboxes true/false,
-     *_array and *_array_id checkboxes as arrays, number inputs and numeric selects as numbers, empty as null), then goes to base.
+     *_array and *_array_id checkboxes as arrays, number inputs as numbers (empty as 0), numeric selects as numbers, empty selects as null), then goes to base.
      Options: key, form (default 'form').
    Admin.view({ handler, name, id, base }) shows the fields of data[name] in #view.
-   Admin.post(url, params, cb) -> cb(responseText); Admin.json(url, params, cb) -> cb(parsed response);
+   Admin.post(url, params, cb) -> cb(responseText), or an alert when the request fails; Admin.json(url, params, cb) -> cb(parsed response);
    Admin.id() -> the number ending the URL (0 if none). */
 var Admin = {
     post: function (url, params, cb) {
@@ -20,7 +20,7 @@ var Admin = {
         for (var k in params) q.push(encodeURIComponent(k) + '=' + encodeURIComponent(params[k]));
         x.open('POST', url, true);
         x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-        x.onload = function () { if (cb) cb(x.responseText); };
+        x.onload = function () { if (x.status != 200) alert('Error ' + x.status); else if (cb) cb(x.responseText); };
         x.send(q.join('&'));
     },
     json: function (url, params, cb) { Admin.post(url, params, function (t) { cb(JSON.parse(t)); }); },
@@ -79,8 +79,8 @@ var Admin = {
                 var e = f.elements[i], n = e.name, v = e.value;
                 if (!n) continue;
                 if (/_array(_id)?$/.test(n)) { if (!(r[n] instanceof Array)) r[n] = []; if (e.checked) r[n].push(v); }
-                else r[n] = e.type == 'checkbox' ? e.checked : v === '' ? null
-                    : e.type == 'number' || (e.tagName == 'SELECT' && /^-?\d+$/.test(v)) ? +v : v;
+                else r[n] = e.type == 'checkbox' ? e.checked : e.type == 'number' ? +v : e.tagName != 'SELECT' ? v
+                    : v === '' ? null : /^-?\d+$/.test(v) ? +v : v;
             }
             r[o.key || o.name + '_id'] = +o.id;
             a['add_' + o.name] = JSON.stringify(r);

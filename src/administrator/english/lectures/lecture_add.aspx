@@ -4,7 +4,7 @@
     <a href="/admin/english/lecture">Lectures</a>
     <form id="form">
         <p>Title <input type="text" name="title" /></p>
-        <p>Topic <select name="table_id"><option value=""></option></select></p>
+        <p>Topic <select name="table_id"></select></p>
         <p>Description <textarea name="description"></textarea></p>
         <p>English <textarea name="english"></textarea></p>
         <p>Vietnamese <textarea name="vietnam"></textarea></p>

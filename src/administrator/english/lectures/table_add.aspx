@@ -5,7 +5,7 @@
     <form id="form">
         <p>Title <input type="text" name="title" /> Code <input type="text" name="code" /></p>
         <p>Parent <select name="parent"><option value=""></option></select></p>
-        <p>Course <select name="course_id"><option value=""></option></select></p>
+        <p>Course <select name="course_id"></select></p>
         <p>Level <select name="level"><option value=""></option></select></p>
         <p>Description <textarea name="description"></textarea></p>
         <p>Images <input type="text" name="images" /> Files <input type="text" name="files" /></p>

@@ -4,7 +4,7 @@
     <a href="/admin/english/practice">Courses and practices</a>
     <form id="form">
         <p>Title <input type="text" name="title" /></p>
-        <p>Course <select name="course_id"><option value=""></option></select></p>
+        <p>Course <select name="course_id"></select></p>
         <p>Description <textarea name="description"></textarea></p>
         <button type="submit">Save</button>
     </form>

@@ -4,7 +4,7 @@
     <a href="/admin/english/test/part">Test parts</a>
     <form id="form">
         <p>Title <input type="text" name="title" /></p>
-        <p>Test <select name="test_id"><option value=""></option></select></p>
+        <p>Test <select name="test_id"></select></p>
         <p>Description <textarea name="description"></textarea></p>
         <p>Images <input type="text" name="images" /> Files <input type="text" name="files" /> Order <input type="number" name="orderby" /></p>
         <p>Format <select name="format" onchange="questions(this.value)"><option value=""></option></select></p>
