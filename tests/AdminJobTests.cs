@@ -483,7 +483,9 @@ namespace Tests
                 "orderby", 1, "active", true), "Success Full", pages: "admin/english/table", find: new[] { "search_table", "1", "keyword", topic }, more: tid =>
                 {
                     Assert.True(Checked(View(admin, Lectures, "table", tid)["level"], "Beginning"));
-                    Assert.Equal("Success Full", admin.Post(Lectures, "add_table", Json.Serialize(new { table_id = 0, title = "sub " + u, parent = int.Parse(tid), course_id = course, active = true })));
+                    Assert.Equal(HttpStatusCode.InternalServerError, admin.Send(Lectures, "add_table", Json.Serialize(new { table_id = 0, title = "sub " + u, parent = int.Parse(tid), course_id = course, level = (string)null, active = true })).StatusCode);
+                    Assert.Null(Row(admin.Post(Lectures, "search_table", "1", "keyword", "sub " + u), "title", topic + " edited &#10137; sub " + u));
+                    Assert.Equal("Success Full", admin.Post(Lectures, "add_table", Json.Serialize(new { table_id = 0, title = "sub " + u, parent = int.Parse(tid), course_id = course, level = "Beginning", active = true })));
                     sub = Convert.ToString(Row(admin.Post(Lectures, "search_table", "1", "keyword", "sub " + u), "title", topic + " edited &#10137; sub " + u)["table_id"]);
                     Assert.Equal(HttpStatusCode.InternalServerError, admin.Send(Courses, "delete_course", course.ToString()).StatusCode);
                     admin.Post(Lectures, "list_table", "1", "page", "1");
@@ -516,6 +518,9 @@ namespace Tests
                     Assert.Null(Item(other, Tests, "test", tid));
                     Assert.NotNull(Item(admin, Tests, "test", tid));
                     Assert.NotNull(Row(admin.Post(Tests, "cmd", "Photos"), "id", question));
+                    Assert.Equal(HttpStatusCode.InternalServerError, admin.Send(Tests, "add_part", Json.Serialize(new { part_id = 0, test_id = int.Parse(tid), format = (string)null,
+                        question_array_id = new[] { question }, title = "part " + u, active = true })).StatusCode);
+                    Assert.Null(Row(admin.Post(Tests, "search_part", "1", "keyword", "part " + u), "title", "part " + u));
                     Crud(admin, Tests, "part", "part_id", "title", Fields("part_id", 0, "test_id", int.Parse(tid), "format", "Photos",
                         "question_array_id", new[] { question }, "title", "part " + u, "orderby", 1, "active", true), Success,
                         pages: "admin/english/test/part", find: new[] { "search_part", "1", "keyword", "part " + u }, more: pid =>
@@ -582,6 +587,9 @@ namespace Tests
         public void A20_Question_AddEditViewListLockDelete()
         {
             Browser admin = site.Admin();
+            Assert.Equal(HttpStatusCode.InternalServerError, admin.Send(Questions, "add_question", Json.Serialize(new { question_id = 0, title = "question " + u, format = (string)null,
+                question = "Q", answer = "A", active = true })).StatusCode);
+            Assert.Null(Row(admin.Post(Questions, "list_question", "1", "page", "1"), "title", "question " + u));
             Crud(admin, Questions, "question", "question_id", "title", Fields("question_id", 0, "title", "question " + u, "format", "Photos",
                 "question", "What is it?", "answer", "A", "explain", "Because", "error", false, "active", true), Success,
                 pages: "admin/english/question", more: id => Assert.True(Checked(View(admin, Questions, "question", id)["format"], "Photos")));

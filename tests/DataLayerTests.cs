@@ -27,7 +27,7 @@ namespace Tests
         private int AddTable(string title, int? parent)
         {
             var layer = new BusinessLayer<EnglishModelDataContext>();
-            int id = layer.InsertOrUpdate(new eng_table { title = title, parent = parent, course_id = course, active = true }).table_id;
+            int id = layer.InsertOrUpdate(new eng_table { title = title, parent = parent, course_id = course, level = "Beginning", active = true }).table_id;
             layer.Dispose();
             return id;
         }

@@ -142,7 +142,7 @@ CREATE TABLE core_advertisement (
 CREATE TABLE eng_question (
     question_id INTEGER PRIMARY KEY,
     title TEXT,
-    format TEXT,
+    format TEXT NOT NULL,
     question TEXT,
     question2 TEXT,
     question3 TEXT,
@@ -183,7 +183,7 @@ CREATE TABLE eng_test (
 CREATE TABLE eng_part (
     part_id INTEGER PRIMARY KEY,
     test_id INTEGER NOT NULL REFERENCES eng_test(test_id),
-    format TEXT,
+    format TEXT NOT NULL,
     question_id TEXT,
     title TEXT,
     description TEXT,
@@ -220,7 +220,7 @@ CREATE TABLE eng_table (
     table_id INTEGER PRIMARY KEY,
     course_id INTEGER NOT NULL REFERENCES eng_course(course_id),
     parent INTEGER,
-    "level" TEXT,
+    "level" TEXT NOT NULL,
     code TEXT,
     title TEXT,
     description TEXT,
