@@ -405,6 +405,8 @@ namespace Tests
             Assert.Equal("Exist", admin.Post(Membership, "add_user", user));
             Dictionary<string, object> found = Row(admin.Post(Membership, "search", "1", "keyword", name), "username", name);
             Assert.Equal(role + " edited", found["role_name"]);
+            Assert.DoesNotContain("secret", admin.Post(Membership, "code", "All"));
+            Assert.False(found.ContainsKey("password"));
             string uid = Convert.ToString(found["user_id"]);
             Assert.Equal(new[] { name }, Rows(Obj(admin.Post(Membership, "code", code))["list"]).Select(r => r["username"]));
 
@@ -412,12 +414,13 @@ namespace Tests
             int page = Enumerable.Range(1, (int)first["totalPage"]).First(p => Row(admin.Post(Membership, "list_user", "1", "page", p.ToString()), "user_id", uid) != null);
             view = View(admin, Membership, "user", uid);
             edit = (Dictionary<string, object>)view["user"];
-            Assert.Equal("secret", edit["password"]);
+            Assert.False(edit.ContainsKey("password"));
             Assert.True(Checked(view["role"], rid));
             Assert.Contains("/" + Membership, admin.Get("admin/membership/user/edit/" + uid));
             edit["email"] = "new" + name + "@mail.example";
             Assert.Equal(Success, admin.Post(Membership, "add_user", Json.Serialize(edit)));
             Assert.Equal("new" + name + "@mail.example", Row(admin.Post(Membership, "search", "1", "keyword", name), "username", name)["email"]);
+            Assert.Equal(Success, site.Browser().Post("eng/master/handler", "login", "1", "username", name, "password", "secret"));
 
             Assert.Equal(false, Row(admin.Post(Membership, "lockunlock_user", uid, "page", page.ToString()), "user_id", uid)["active"]);
             admin.Post(Membership, "delete_user", uid, "page", page.ToString());
@@ -439,6 +442,18 @@ namespace Tests
             Assert.Contains(folder + "b", admin.Post(h, "folder_add", folder + "b"));
             Assert.Contains("ghi-chu.txt", admin.Post(h, "show_file", folder));
             Assert.DoesNotContain("ghi-chu.txt", admin.Post(h, "deletef", folder + "/ghi-chu.txt", "select", folder));
+            admin.Post(h, "folder_add", folder + "/<b>");
+            string files = admin.Post(h, "show_file", folder);
+            Assert.Contains("&lt;b&gt;", files);
+            Assert.DoesNotContain("<b>", files);
+            var page = new MultipartFormDataContent();
+            page.Add(new StringContent(folder), "folder_upload");
+            page.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("hello")), "Filedata", "page.aspx");
+            using (var client = new HttpClient { BaseAddress = site.Address })
+                Assert.StartsWith("Error", await (await client.PostAsync(h, page)).Content.ReadAsStringAsync());
+            Assert.False(File.Exists(Path.Combine(site.Folder, "uploads", "a12" + u, "page.aspx")));
+            Assert.StartsWith("Error", admin.Post(h, "deletef", "eng/img/bg3.jpg", "select", folder));
+            Assert.True(File.Exists(Path.Combine(site.Folder, "eng", "img", "bg3.jpg")));
         }
 
         [Fact]
@@ -514,6 +529,8 @@ namespace Tests
                 "orderby", 1, "active", true), Success, pages: "admin/english/test", more: tid =>
                 {
                     Assert.Null(Row(other.Post(Tests, "list_test", "1"), "test_id", tid));
+                    Assert.Equal("Error", other.Post(Tests, "add_test", Json.Serialize(new { test_id = int.Parse(tid), title = "taken " + u, active = true })));
+                    Assert.Equal("Error", other.Post(Tests, "add_part", Json.Serialize(new { part_id = 0, test_id = int.Parse(tid), format = "Photos", title = "foreign " + u, active = true })));
                     other.Post(Tests, "delete_test", tid, "page", "1");
                     Assert.Null(Item(other, Tests, "test", tid));
                     Assert.NotNull(Item(admin, Tests, "test", tid));

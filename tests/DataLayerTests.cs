@@ -150,5 +150,17 @@ namespace Tests
             Assert.NotEqual("member@school.example", secret);
             Assert.Equal("member@school.example", secret.Decrypt(true));
         }
+
+        [Fact]
+        public void ViewAnswerDictionary_SkipsABlankSegmentAndARepeatedAnswer()
+        {
+            var layer = new BusinessLayer<EnglishModelDataContext>();
+            int letters = layer.InsertOrUpdate(new eng_question { format = "Photos", answer = "A=one; B=two; " }).question_id;
+            int words = layer.InsertOrUpdate(new eng_question { format = "IncompleteSentences", answer = "go;Go" }).question_id;
+            layer.Dispose();
+            var answers = BRARALOR.eng.code.EnglishData.ViewAnswerDictionary(new List<int> { letters, words });
+            Assert.Equal("two", answers.Single(a => a["question_id"] == letters.ToString())["b"]);
+            Assert.Equal("go", answers.Single(a => a["question_id"] == words.ToString())["go"]);
+        }
     }
 }

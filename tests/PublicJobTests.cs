@@ -241,6 +241,7 @@ namespace Tests
 
             Assert.Equal("[{\"question_id\":\"5\",\"question\":\"1\",\"selected\":\"goes\",\"answer\":\"goes\",\"result\":\"True\"}]",
                 browser.Post(Test, "showresult", "[{\"question_id\":\"5\",\"answer\":\"goes\"}]", "Id", "2"));
+            Assert.Equal("", anonymous.Post(Test, "saveresult", "1", "Id", "2", "user", "p10member", "point", "10"));
             Assert.Equal("Save", browser.Post(Test, "saveresult", "1", "Id", "2", "user", "p10member", "point", "990"));
             Assert.Equal(990, Stored<eng_result>(r => r.test_id == 2 && r.username == "p10member").point);
             Assert.Equal("tested", Stored<eng_test>(t => t.test_id == 2).options);
@@ -270,6 +271,7 @@ namespace Tests
             string list = site.Browser().Get("giao-vien");
             Assert.Contains("<a href=\"/giao-vien/1\">Anna Smith</a>", list);
             Assert.Contains("<p>Ten years of teaching.</br>Cambridge certified.</p>", list);
+            Assert.Contains("<a href=\"/giao-vien/2\">Ben Lee</a>", list);
             string profile = site.Browser().Get("giao-vien/1");
             Assert.Contains("<h3>Anna Smith</h3>", profile);
             Assert.Contains("IELTS speaking", profile);
@@ -291,7 +293,7 @@ namespace Tests
             Browser browser = site.Browser();
             string page = browser.Get("khai-giang");
             Assert.Contains("<h3>TOEIC 500 Class (T500)</h3>", page);
-            Assert.Contains("<option value=1>TOEIC 500 Class</option>", page);
+            Assert.Contains("<option value=2>IELTS Class</option><option value=1>TOEIC 500 Class</option>", page);
             string signUp = Serializer.Serialize(new { register_id = 0, classroom_id = 1, fullname = "Lan Tran", phone = "0987", email = "lan@school.example", contents = "Evenings", date = "2026-05-01T08:00:00.000Z", status = "", active = true });
             Assert.Equal("Success Full", browser.Post("admin/english/classroom/handler", "add_register", signUp));
             eng_register stored = Stored<eng_register>(r => r.fullname == "Lan Tran");
@@ -324,6 +326,8 @@ namespace Tests
             Assert.Equal("Success", browser.Post(Master, "login", "1", "username", "p16member", "password", "secret1"));
             Assert.Contains("\"email\":\"p16member@school.example\"", browser.Get(Master + "?master=1"));
             Assert.Equal("Exist", Register(browser, "p16member", "another@school.example"));
+            Assert.Equal("Success", browser.Post("eng/register/handler", "cmd", Serializer.Serialize(new { user_id = user.user_id, username = "p16other", password = "secret1", email = "p16other@school.example" })));
+            Assert.Equal("Success", site.Browser().Post(Master, "login", "1", "username", "p16member", "password", "secret1"));
         }
 
         [Fact]
@@ -373,6 +377,11 @@ namespace Tests
             var profile = Json<Dictionary<string, object>>(browser.Post(Profile, "view_profile", "1", "user", "p19member"));
             Assert.Equal("p19member@school.example", profile["email"]);
             string userId = profile["user_id"].ToString();
+            Browser anonymous = site.Browser();
+            Assert.Equal("", anonymous.Post(Profile, "view_profile", "1", "user", "p19member"));
+            Assert.Equal("", anonymous.Post(Profile, "change_pass", "1", "user", "p19member", "password", "other"));
+            Assert.Equal("", anonymous.Post(Profile, "active", "1", "user_id", userId, "code", "VIP"));
+            Assert.Equal("Error", anonymous.Post(Profile, "change_profile", "{\"profile_id\":0,\"user_id\":" + userId + ",\"fullname\":\"Someone\"}"));
 
             Assert.Equal("Success", browser.Post(Profile, "change_profile", "{\"profile_id\":0,\"user_id\":" + userId + ",\"fullname\":\"Pat Nguyen\",\"phone\":\"0123\",\"address\":\"Hanoi\",\"favorites\":\"music\",\"avatar\":\"\",\"website\":\"\"}"));
             Assert.Equal("Pat Nguyen", Json<Dictionary<string, object>>(browser.Post(Profile, "view_profile", "1", "user", "p19member"))["fullname"]);

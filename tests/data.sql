@@ -23,11 +23,11 @@ INSERT INTO eng_table (table_id, course_id, parent, "level", title, images, orde
 
 INSERT INTO eng_lecture (lecture_id, table_id, question_id, code, title, english, vietnam, note, images, files, createdate, orderby, hit, active) VALUES
 (1, 2, '1', NULL, 'Present Simple', 'I work every day.', 'Toi lam viec moi ngay.', 'Habits', '', '/uploads/lecture/present.mp3', '01/05/2026', 3, 0, 1),
-(2, 2, '', 'VIP', 'Past Simple', 'I worked yesterday.', 'Hom qua toi lam viec.', 'Members', '', '', '02/05/2026', 2, 0, 1),
+(2, 2, '', 'VIP', 'Past Simple', 'I worked yesterday.', 'Hom qua toi lam viec.', 'Members', '', NULL, '02/05/2026', 2, 0, 1),
 (3, 2, '1,2,3,4,5,6,7,8', NULL, 'All Formats', 'Every format.', 'Moi dang.', '', '', '', '03/05/2026', 1, 0, 1);
 
 INSERT INTO eng_excercise (excercise_id, lecture_id, title, description, question, answer, "explain", images, files, orderby, active) VALUES
-(1, 1, 'Verb form', 'Fill in the verb', 'He ___ (work) every day.', 'works', 'Third person adds s.', '', '', 1, 1);
+(1, 1, 'Verb form', 'Fill in the verb', 'He ___ (work) every day.', 'works', 'Third person adds s.', '', NULL, 1, 1);
 
 -- One question per format; option lines use the three forms "(A)", "A." and "A)"; question 5 has no options (a text box).
 INSERT INTO eng_question (question_id, title, format, question, question2, question3, question4, question5, answer, answer2, answer3, answer4, answer5, description, images, files, media, "explain", active) VALUES
@@ -54,7 +54,7 @@ B. A sale', 'How long?
 A. One hour
 B. Two hours', 'What should people do?
 A. Wait
-B. Leave', NULL, NULL, 'a', 'b', 'a', NULL, NULL, '', '', '', '', 'Talk explained.', 1),
+B. Leave', NULL, NULL, 'a', 'b', 'a', NULL, NULL, '', '', NULL, '', 'Talk explained.', 1),
 (5, 'Sentence 1', 'IncompleteSentences', 'She ___ to school every day.', NULL, NULL, NULL, NULL, 'Goes', NULL, NULL, NULL, NULL, '', '', '', '', 'Present simple.', 1),
 (6, 'Text 1', 'TextCompletion', 'We are (1) ___ to announce
 (A) pleased
@@ -104,10 +104,12 @@ INSERT INTO eng_part (part_id, test_id, format, question_id, title, files, order
 INSERT INTO eng_practice (practice_id, course_id, title, description) VALUES (1, 1, 'Listening Practice', 'Practise short dialogues');
 INSERT INTO eng_teacher (id, fullname, technique, avatar, description, active, orderby) VALUES
 (1, 'Anna Smith', 'IELTS speaking', '', 'Ten years of teaching.
-Cambridge certified.', 1, 1);
+Cambridge certified.', 1, 1),
+(2, 'Ben Lee', 'Grammar', '', NULL, 1, 2);
 INSERT INTO eng_schedule (schedule_id, title, contents, createdate, endate, active, orderby) VALUES
 (1, 'Evening Class Opening', 'Monday and Wednesday', '01/07/2026', '30/09/2026', 1, 1),
 (2, 'Old Schedule', 'Closed', '01/01/2020', '01/02/2020', 0, 2);
 INSERT INTO eng_classroom (classroom_id, code, title, contents, createdate, enddate, orderby, active) VALUES
-(1, 'T500', 'TOEIC 500 Class', 'Twelve weeks', '01/07/2026', '30/09/2026', 1, 1);
+(1, 'T500', 'TOEIC 500 Class', 'Twelve weeks', '01/07/2026', '30/09/2026', 1, 1),
+(2, 'I600', 'IELTS Class', 'Ten weeks', '01/06/2026', '30/08/2026', 2, 1);
 INSERT INTO eng_code (code, title) VALUES ('VIP', 'VIP members');

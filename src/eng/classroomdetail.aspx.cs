@@ -24,7 +24,7 @@ namespace BRARALOR.eng
         {
             UILayer<EnglishModelDataContext> ui = new UILayer<EnglishModelDataContext>();
             var query = ui.List<eng_classroom>().Where(c => c.active.Equals(true))
-                .OrderByDescending(c => c.orderby).OrderByDescending(c => c.createdate)
+                .OrderByDescending(c => c.orderby).ThenByDescending(c => c.createdate)
                 .Select(c => new
                 {
                     id = c.classroom_id,

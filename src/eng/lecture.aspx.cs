@@ -73,7 +73,7 @@ namespace BRARALOR.eng
                                                                    id = l.lecture_id,
                                                                    l.title,
                                                                    l.files,
-                                                                   mime = Path.GetExtension(l.files).Replace(".", ""),
+                                                                   mime = l.files != null ? Path.GetExtension(l.files).Replace(".", "") : string.Empty,
 
                                                                    english = l.english.Replace("\n", "</br>"),
                                                                    vietnam = l.vietnam.Replace("\n", "</br>"),
@@ -117,6 +117,7 @@ namespace BRARALOR.eng
                             memberOnly = true;
                             // Returning here skips the hit count, the video fields and the related
                             // list, so a denied visitor gets only the message.
+                            repository.Dispose();
                             return;
                         }
                     }
@@ -124,6 +125,7 @@ namespace BRARALOR.eng
                     {
                         ltrMessage.Text = "<h3 class=\"text-center text-danger\">Request Membership Only, Contact Administrator Hotline:0900000000 Email:contact@school.example</h3><BR>";
                         memberOnly = true;
+                        repository.Dispose();
                         return;
                     }
                 }
@@ -150,7 +152,7 @@ namespace BRARALOR.eng
                 var level = repository.GetValue(lecture, "level");
                 var question_id = repository.GetValue(lecture, "question_id");
 
-                files = repository.GetValue(lecture, "files").ToString();
+                files = Convert.ToString(repository.GetValue(lecture, "files"));
                 // Stored paths are site-relative, so the current host is prefixed; a lecture
                 // without a file falls back to the sample trailer.
                 if (!string.IsNullOrEmpty(files)) files = "http://" + HttpContext.Current.Request.Url.Authority + files;
@@ -171,7 +173,7 @@ namespace BRARALOR.eng
                 var urlCourse = Helper.VirtualUrl("client-course-detail", "courseId", courseId, "cTitle", Helper.ConvertUnicodeToASCII(cTitle.ToString()));
                 ltrCourse.Text = "<a href=" + urlCourse + ">" + cTitle.ToString() + "</a>";
 
-                var urlTable = Helper.VirtualUrl("client-table-detail", "cTitle", cTitle, "tableId", tableId, "tTitle", Helper.ConvertUnicodeToASCII(tTitle.ToString()));
+                var urlTable = Helper.VirtualUrl("client-table-detail", "cTitle", Helper.ConvertUnicodeToASCII(cTitle.ToString()), "tableId", tableId, "tTitle", Helper.ConvertUnicodeToASCII(tTitle.ToString()));
                 ltrTable.Text = "<a href=" + urlTable + ">" + tTitle.ToString() + "</a>";
 
                 ltrLevel.Text = level.ToString();

@@ -27,8 +27,8 @@ namespace BRARALOR.eng
 
             if (newsId > 0)
             {
-                ViewNewsDetail(newsId);
                 url_fa = "";
+                ViewNewsDetail(newsId);
             }
         }
 

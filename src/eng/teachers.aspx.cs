@@ -29,7 +29,7 @@ namespace BRARALOR.eng
                            Technique = t.technique,
                            Avatar = !string.IsNullOrEmpty(t.avatar) ? t.avatar : "/eng/img/no_image_80.png",
                            Url = Helper.VirtualUrl("client-teacher-detail", "teacherId", t.id),
-                           Description = t.description.Replace("\n", "</br>")
+                           Description = t.description != null ? t.description.Replace("\n", "</br>") : string.Empty
                        };
             // The query is deferred, so it runs here during DataBind while the data layer is still
             // open, before Dispose.

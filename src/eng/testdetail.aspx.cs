@@ -11,11 +11,11 @@ namespace BRARALOR.eng
     public partial class testdetail : System.Web.UI.Page
     {
         /// <summary>
-        /// These fields are static, so every request shares them. Page_Load resets them at the
-        /// start of each request.
+        /// These fields belong to this request's page. Page_Load resets them at the start of
+        /// each request.
         /// </summary>
-        public static int Id = 0;
-        public static string user = string.Empty;
+        public int Id = 0;
+        public string user = string.Empty;
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -52,10 +52,10 @@ namespace BRARALOR.eng
                     }
                     else
                     {
-                        // Response.Redirect ends the request by default, so the Dispose call after
-                        // it does not run.
-                        Response.Redirect("/dang-nhap");
+                        // Response.Redirect ends the request by default, so the layer is disposed
+                        // before it.
                         layer.Dispose();
+                        Response.Redirect("/dang-nhap");
                     }
                 }
                 else
@@ -67,7 +67,7 @@ namespace BRARALOR.eng
             }
             else
             {
-
+                layer.Dispose();
             }
         }
     }

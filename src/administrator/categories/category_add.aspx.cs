@@ -8,7 +8,7 @@ namespace BRARALOR.administrator.categories
 {
     public partial class category_add : System.Web.UI.Page
     {
-        public static int Id;
+        public int Id;
         protected void Page_Init(object serder, EventArgs e)
         {
             FormsAuthenticationTicket ticket = Extension.GetTicket();

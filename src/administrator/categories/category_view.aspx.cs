@@ -8,7 +8,7 @@ namespace BRARALOR.administrator.categories
 {
     public partial class category_view : System.Web.UI.Page
     {
-        public static int Id = 0;
+        public int Id = 0;
         protected void Page_Init(object serder, EventArgs e)
         {
             FormsAuthenticationTicket ticket = Extension.GetTicket();

@@ -7,7 +7,7 @@ namespace BRARALOR.administrator.contact
 {
     public partial class contact_add : System.Web.UI.Page
     {
-        public static int Id;
+        public int Id;
         protected void Page_Load(object sender, EventArgs e)
         {
             Id = 0;

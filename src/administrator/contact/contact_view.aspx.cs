@@ -7,7 +7,7 @@ namespace BRARALOR.administrator.contact
 {
     public partial class contact_view : System.Web.UI.Page
     {
-        public static int Id = 0;
+        public int Id = 0;
         protected void Page_Load(object sender, EventArgs e)
         {
             if (RouteData.Values["Id"] != null) int.TryParse(RouteData.Values["Id"].ToString(), out Id);

@@ -61,6 +61,8 @@ namespace BRARALOR.eng.code
                         // This splits on the first "=" only, so "a=1=2" gives key "a" and value
                         // "1=2".
                         string tempt = s.Trim().ToLower().ToString();
+                        // A segment without "=", such as a blank one after the last ";", holds no answer.
+                        if (tempt.IndexOf("=") < 0) continue;
                         // Khi tách mình bắt đầu tách ra 2 VP key và value > vẫn trong result
                         // Tìm đến subString từ vị trí 0 đến vị trí subString thứ i>> nếu gặp =
                         string key = tempt.Substring(0, tempt.IndexOf("=")).Trim();
@@ -78,7 +80,7 @@ namespace BRARALOR.eng.code
                     string[] array_answer = item.Value.Trim().ToLower().Split(new Char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                     // Each answer is its own key, so the marking can look an answer up directly by
                     // the value typed.
-                    Array.ForEach(array_answer, a => result.Add(a, a));
+                    Array.ForEach(array_answer, a => result[a] = a);
                     list.Add(result); // Thê record vào ds news nụa là xong nà tiếp tục lặp
                 }
             }

@@ -201,7 +201,7 @@ namespace BRARALOR.eng.handlers
                     string files = lecturefile.files;
                     // The file extension, without its dot, gives the media type, for example
                     // "a.mp3" gives "mp3".
-                    string type = Path.GetExtension(lecturefile.files).Replace(".", "");
+                    string type = lecturefile.files != null ? Path.GetExtension(lecturefile.files).Replace(".", "") : string.Empty;
                     string explain = lecturefile.explain;
                     // Line breaks are removed from the description, and a null or empty
                     // description becomes "".
@@ -216,8 +216,8 @@ namespace BRARALOR.eng.handlers
                     // this check never filters out an entry.
                     if (!asw.Contains(lec)) asw.Add(lec);
                 }
-                excerciseView.Dispose();
             }
+            excerciseView.Dispose();
             excerciseView.RenderWrite(asw);
         }
         # endregion
@@ -245,7 +245,7 @@ namespace BRARALOR.eng.handlers
                     string quque = wrq.question;
                     string quimg = wrq.images;
                     string qump3 = wrq.files;
-                    string qutype = Path.GetExtension(wrq.files).Replace(".", "");
+                    string qutype = wrq.files != null ? Path.GetExtension(wrq.files).Replace(".", "") : string.Empty;
                     string quexplain = wrq.explain;
                     string qumedia = wrq.media;
                     string qufor = wrq.format.Trim();
@@ -423,8 +423,8 @@ namespace BRARALOR.eng.handlers
                     }
                     wrqs++;
                 }
-                ansView.Dispose();
             }
+            ansView.Dispose();
             ansView.RenderWrite(asw);
         }
         # endregion

@@ -28,7 +28,7 @@ namespace BRARALOR.eng.handlers
             if (!string.IsNullOrEmpty(change_pass)) {
                 string user = context.Request.Form["user"];
                 string password = context.Request.Form["password"];
-                if (!string.IsNullOrEmpty(user)) {
+                if (IsMember(user)) {
                     user = user.Encrypt(true);
                     password = password.Encrypt(true);
                     using (var coreDB = new CoreModelDataContext()) {
@@ -50,7 +50,7 @@ namespace BRARALOR.eng.handlers
                 UILayer<EnglishModelDataContext> ui = new UILayer<EnglishModelDataContext>();
                 Dictionary<string, object> json = new Dictionary<string, object>();
                 string user = context.Request["user"];
-                if (!string.IsNullOrEmpty(user)) {
+                if (IsMember(user)) {
                     user = user.Encrypt(true);
                     using (var coreDB = new CoreModelDataContext()) {
                         var usr = coreDB.core_users.Where(u => u.username.Equals(user)).SingleOrDefault();
@@ -78,6 +78,7 @@ namespace BRARALOR.eng.handlers
                         }
                     }
                 }
+                ui.Dispose();
             }
 
             //view acitve
@@ -86,7 +87,7 @@ namespace BRARALOR.eng.handlers
                 var business = new BusinessLayer<CoreModelDataContext>();
                 string user_id = context.Request["user_id"];
                 string code = context.Request["code"];
-                if (!string.IsNullOrEmpty(user_id) && !string.IsNullOrEmpty(code)) {
+                if (!string.IsNullOrEmpty(user_id) && !string.IsNullOrEmpty(code) && Convert.ToInt32(user_id) == MemberId()) {
                     business.Update<core_user>(Convert.ToInt32(user_id), "options", code.Trim());
                     context.Response.Write("Sucess");
                 }
@@ -96,16 +97,21 @@ namespace BRARALOR.eng.handlers
             if (!string.IsNullOrEmpty(change_info)) {
                 var business = new BusinessLayer<EnglishModelDataContext>();
                 var ep = business.Deserialize<eng_profile>(change_info);
-                business.InsertOrUpdate<eng_profile>(ep);
+                int member = MemberId();
+                if (member != 0 && ep.user_id == member && (ep.profile_id == 0 || business.Get<eng_profile>(p => p.profile_id == ep.profile_id && p.user_id == member) != null)) {
+                    business.InsertOrUpdate<eng_profile>(ep);
+                    context.Response.Write("Success");
+                } else {
+                    context.Response.Write("Error");
+                }
                 business.Dispose();
-                context.Response.Write("Success");
             }
 
             //list favorite
             string lecture_favorites = context.Request["lecture_favorites"];
             if (!string.IsNullOrEmpty(lecture_favorites)) {
                 string username = context.Request["user"];
-                if (!string.IsNullOrEmpty(username)) {
+                if (IsMember(username)) {
                     var ui = new UILayer<EnglishModelDataContext>();
                     username = username.Encrypt(true);
                     using (var coreDB = new CoreModelDataContext()) {
@@ -125,16 +131,16 @@ namespace BRARALOR.eng.handlers
                                 date = r.date
                             }).ToList();
                             ui.RenderWrite(list_favorites);
-                            ui.Dispose();
                         }
                     }
+                    ui.Dispose();
                 }
             }
             //list tested
             string list_test = context.Request["list_test"];
             if (!string.IsNullOrEmpty(list_test)) {
                 string username = context.Request["user"];
-                if (!string.IsNullOrEmpty(username)) {
+                if (IsMember(username)) {
                     var ui = new UILayer<EnglishModelDataContext>();
                     var list_results = ui.List<eng_result>().AsEnumerable()
                         .OrderBy(r => r.date).Where(r => r.username.Equals(username))
@@ -157,7 +163,7 @@ namespace BRARALOR.eng.handlers
             if (!string.IsNullOrEmpty(add_favorites)) {
                 string username = context.Request["user"];
                 string lecture_id = context.Request["lecture_id"];
-                if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(lecture_id)) {
+                if (IsMember(username) && !string.IsNullOrEmpty(lecture_id)) {
                     var business = new BusinessLayer<EnglishModelDataContext>();
                     var checkfav = business.Get<eng_favorite>(r => r.username.Equals(username) && r.lecture_id.Equals(lecture_id));
                     if (checkfav == null) {
@@ -169,15 +175,15 @@ namespace BRARALOR.eng.handlers
                         };
                         business.InsertOrUpdate<eng_favorite>(rs);
                         context.Response.Write("Success");
-                        business.Dispose();
                     }
+                    business.Dispose();
                 }
             }
             //create test
             string create_test = context.Request["create_test"];
             if (!string.IsNullOrEmpty(create_test)) {
                 string username = context.Request["user"];
-                if (!string.IsNullOrEmpty(username)) {
+                if (IsMember(username)) {
                     var ui = new UILayer<EnglishModelDataContext>();
                     var userTest = ui.List<eng_test>().Where(t => t.username.Equals(username)).Select(t => t.test_id).ToList();
                     var test = new eng_test {
@@ -274,6 +280,7 @@ namespace BRARALOR.eng.handlers
                         active = true
                     };
                     ui.InsertOrUpdate<eng_part>(part_format);
+                    ui.Dispose();
 
                     //end create test
                     context.Response.Write("Success");
@@ -284,7 +291,7 @@ namespace BRARALOR.eng.handlers
             string show_test = context.Request["show_test"];
             if (!string.IsNullOrEmpty(show_test)) {
                 string username = context.Request["user"];
-                if (!string.IsNullOrEmpty(username)) {
+                if (IsMember(username)) {
                     var business = new BusinessLayer<EnglishModelDataContext>();
                     var tests = business.List<eng_test>().AsEnumerable().Where(t => t.username == username)
                             .Where(t => string.IsNullOrEmpty(t.options)).Select(t => new {
@@ -302,6 +309,22 @@ namespace BRARALOR.eng.handlers
         }
 
         #region method extend       
+        // True when user is the name of the member logged in on this request.
+        private bool IsMember(string user) {
+            var ticket = Extension.GetTicket();
+            return ticket != null && !string.IsNullOrEmpty(user) && ticket.Name == user;
+        }
+
+        // The user_id of the member logged in on this request, or 0.
+        private int MemberId() {
+            var ticket = Extension.GetTicket();
+            if (ticket == null) return 0;
+            string user = ticket.Name.Encrypt(true);
+            using (var coreDB = new CoreModelDataContext()) {
+                return coreDB.core_users.Where(u => u.username.Equals(user)).Select(u => u.user_id).SingleOrDefault();
+            }
+        }
+
         private string PartTitle(string format) {
             string val = string.Empty;
             switch (format) {
@@ -367,7 +390,7 @@ namespace BRARALOR.eng.handlers
         private string Level(int point) {
             string level = "Beginning Level in English";
             if (point >= 300 && point <= 550) level = "Intermediate Level in English";
-            if (point > 500 && point <= 590) level = "Advanced Level In English";
+            if (point > 550 && point <= 590) level = "Advanced Level In English";
             if (point > 590 && point <= 730) level = "Working proficiency in English";
             if (point > 730 && point <= 875) level = "Proficiency in English";
             if (point > 875 && point <= 990) level = "Professional proficiency in English.";

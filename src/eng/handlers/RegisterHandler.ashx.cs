@@ -16,6 +16,7 @@ namespace BRARALOR.eng.handlers
             {
                 var bl = new BusinessLayer<CoreModelDataContext>();
                 var user = bl.Deserialize<core_user>(cmd);
+                user.user_id = 0;
                 user.role_id = null;
                 user.active = true;
                 user.isadmin = false;

@@ -108,7 +108,8 @@ namespace BRARALOR.eng.handlers
                     user = context.Request["user"],
                 };
                 string point = context.Request["point"];
-                if (!string.IsNullOrEmpty(_item.Id) && !string.IsNullOrEmpty(_item.user) && !string.IsNullOrEmpty(point))
+                var ticket = Extension.GetTicket();
+                if (!string.IsNullOrEmpty(_item.Id) && ticket != null && ticket.Name == _item.user && !string.IsNullOrEmpty(point))
                 {
                     int test_id = 0;
                     int.TryParse(_item.Id, out test_id);
@@ -228,7 +229,7 @@ namespace BRARALOR.eng.handlers
                         string _question = question.question;
                         string _image = question.images;
                         string _file = question.files;
-                        string _file_type = Path.GetExtension(question.files).Replace(".", "");
+                        string _file_type = question.files != null ? Path.GetExtension(question.files).Replace(".", "") : string.Empty;
                         string _format = question.format.Trim();
                         switch (_format)
                         {

@@ -152,7 +152,7 @@ namespace BRARALOR.eng.handlers
                 {
                     if (EnglishData.ValidateUser(username, password))
                     {
-                        Extension.SetAuthCookie(username, string.Empty, false);
+                        Extension.SetAuthCookie(username, string.Empty, !string.IsNullOrEmpty(remember));
                         context.Response.Write("Success");
                     }
                     else
@@ -189,7 +189,7 @@ namespace BRARALOR.eng.handlers
                 if (u != null)
                 {
                     var h1 =
-                        System.Web.HttpContext.Current.Request.Url.Host + "/dang-nhap";
+                        System.Web.HttpContext.Current.Request.Url.GetLeftPart(UriPartial.Authority) + "/dang-nhap";
                     var encrypt_email = Extension.Decrypt(email, true);
                     var decrypt_password = Extension.Decrypt(u.password, true);
                     var subject = "Mật khẩu quản trị";

@@ -10,6 +10,8 @@ namespace BRARALOR.administrator.core.handlers
 {
     public class UploadsHandler  : IHttpHandler ,IRouteHandler 
     {
+        // Files the web server would compile or run rather than serve.
+        static readonly string[] ServerExtensions = { ".aspx", ".ascx", ".ashx", ".asmx", ".asax", ".master", ".axd", ".svc", ".config", ".cs", ".dll", ".exe" };
         public void ProcessRequest(HttpContext context)
         {
             context.Response.ContentType = "text/plain";
@@ -27,6 +29,8 @@ namespace BRARALOR.administrator.core.handlers
                     var fname = ufile.FileName;
                     var fi = new FileInfo(fname.ToLower());
                     var actualFileName = Path.GetFileNameWithoutExtension(fi.Name).StripUnicode() + fi.Extension;
+                    if (ServerExtensions.Contains(fi.Extension))
+                        throw new UnauthorizedAccessException("Access to the path is denied.");
                     ufile.SaveAs(Path.Combine(fileUploadRoot, actualFileName));
                     string result_str = ShowFileByFolder(fuploadFolder);
                     context.Response.Write(result_str);
@@ -133,42 +137,42 @@ namespace BRARALOR.administrator.core.handlers
                     result_str += "<div class=\"thumbnail\">";
                     #region thẻ thumbnail
 
-                    result_str += "<input type=\"checkbox\" name=\"urlfiles\" value='" + url + "' class=\"pull-left\" />";
-                    result_str += "<button type=\"button\" class=\"close\"  name='" + url + "' aria-hidden=\"true\">&times;</button>";
+                    result_str += "<input type=\"checkbox\" name=\"urlfiles\" value='" + HttpUtility.HtmlEncode(url) + "' class=\"pull-left\" />";
+                    result_str += "<button type=\"button\" class=\"close\"  name='" + HttpUtility.HtmlEncode(url) + "' aria-hidden=\"true\">&times;</button>";
                     switch (type)
                     {
                         case "FOLDER":
-                            result_str += "<img src='/administrator/templates/icons/folder.png' alt='" + Path.GetFileName(item) + "' >";
+                            result_str += "<img src='/administrator/templates/icons/folder.png' alt='" + HttpUtility.HtmlEncode(Path.GetFileName(item)) + "' >";
                             break;
                         case "EXCEL":
-                            result_str += "<img src='/administrator/templates/icons/excel.png' alt='" + Path.GetFileName(item) + "' >";
+                            result_str += "<img src='/administrator/templates/icons/excel.png' alt='" + HttpUtility.HtmlEncode(Path.GetFileName(item)) + "' >";
                             break;
                         case "WORD":
-                            result_str += "<img src='/administrator/templates/icons/word.png' alt='" + Path.GetFileName(item) + "' >";
+                            result_str += "<img src='/administrator/templates/icons/word.png' alt='" + HttpUtility.HtmlEncode(Path.GetFileName(item)) + "' >";
                             break;
                         case "TXT":
-                            result_str += "<img src='/administrator/templates/icons/txt.png' alt='" + Path.GetFileName(item) + "' >";
+                            result_str += "<img src='/administrator/templates/icons/txt.png' alt='" + HttpUtility.HtmlEncode(Path.GetFileName(item)) + "' >";
                             break;
                         case "ZIP":
-                            result_str += "<img src='/administrator/templates/icons/rar.png' alt='" + Path.GetFileName(item) + "' >";
+                            result_str += "<img src='/administrator/templates/icons/rar.png' alt='" + HttpUtility.HtmlEncode(Path.GetFileName(item)) + "' >";
                             break;
                         case "MEDIA":
-                            result_str += "<img src='/administrator/templates/icons/media.png' alt='" + Path.GetFileName(item) + "' >";
+                            result_str += "<img src='/administrator/templates/icons/media.png' alt='" + HttpUtility.HtmlEncode(Path.GetFileName(item)) + "' >";
                             break;
                         case "IMG":
-                            result_str += "<img style=\"width: 48px; height: 48px\" src=" + url + " alt='" + Path.GetFileName(item) + "'>";
+                            result_str += "<img style=\"width: 48px; height: 48px\" src='" + HttpUtility.HtmlEncode(url) + "' alt='" + HttpUtility.HtmlEncode(Path.GetFileName(item)) + "'>";
                             break;
                         case "PDF":
-                            result_str += "<img src='/administrator/templates/icons/pdf.png' alt='" + Path.GetFileName(item) + "' >";
+                            result_str += "<img src='/administrator/templates/icons/pdf.png' alt='" + HttpUtility.HtmlEncode(Path.GetFileName(item)) + "' >";
                             break;
                         default:
-                            result_str += "<img src='/administrator/icons/templates/unknow.png' alt='" + Path.GetFileName(item) + "'>";
+                            result_str += "<img src='/administrator/templates/icons/unknow.png' alt='" + HttpUtility.HtmlEncode(Path.GetFileName(item)) + "'>";
                             break;
                     }
                     if (Path.GetFileName(item).Length > 8)
-                        result_str += "<p>" + Path.GetFileName(item).Substring(0, 8) + "...</p>";
+                        result_str += "<p>" + HttpUtility.HtmlEncode(Path.GetFileName(item).Substring(0, 8)) + "...</p>";
                     else
-                        result_str += "<p>" + Path.GetFileName(item) + "</p>";
+                        result_str += "<p>" + HttpUtility.HtmlEncode(Path.GetFileName(item)) + "</p>";
 
                     #endregion
                     result_str += "</div>";
@@ -192,7 +196,7 @@ namespace BRARALOR.administrator.core.handlers
             string physical_path=string.Empty;
             physical_path = HttpRuntime.AppDomainAppPath + dir;
             physical_path = physical_path.Replace('\\', Path.DirectorySeparatorChar).Replace('/', Path.DirectorySeparatorChar);
-            string root = Path.GetFullPath(HttpRuntime.AppDomainAppPath);
+            string root = Path.GetFullPath(HttpRuntime.AppDomainAppPath + "uploads");
             if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 root += Path.DirectorySeparatorChar;
             physical_path = Path.GetFullPath(physical_path);

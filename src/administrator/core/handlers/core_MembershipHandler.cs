@@ -62,7 +62,11 @@ namespace BRARALOR.administrator.core.handlers
                         user = _business.Deserialize<core_user>(isAdd_User)
                     };
                     model.user.username = model.user.username.Encrypt(true);
-                    model.user.password = model.user.password.Encrypt(true);
+                    // The user's page no longer receives the password, so an empty one keeps the stored password.
+                    if (string.IsNullOrEmpty(model.user.password) && model.user.user_id > 0)
+                        model.user.password = _business.Get<core_user>(u => u.user_id == model.user.user_id).password;
+                    else
+                        model.user.password = model.user.password.Encrypt(true);
                     model.user.email = model.user.email.Encrypt(true);
                     if (model.user.isadmin != null)
                         model.user.isadmin = Convert.ToBoolean(model.user.isadmin);
@@ -182,7 +186,6 @@ namespace BRARALOR.administrator.core.handlers
                 module = u.core_role.module,
                 username = u.username.Decrypt(true),
                 code = u.options,
-                password = u.password.Decrypt(true),
                 email = u.email.Decrypt(true),
                 startdate = u.startdate,
                 isadmin = u.isadmin,
@@ -212,7 +215,6 @@ namespace BRARALOR.administrator.core.handlers
                 role_name = u.core_role.name,
                 module = u.core_role.module,
                 username = u.username.Decrypt(true),
-                password = u.password.Decrypt(true),
                 email = u.email.Decrypt(true),
                 startdate = u.startdate,
                 isadmin = u.isadmin,
@@ -228,6 +230,7 @@ namespace BRARALOR.administrator.core.handlers
         {
             var _business         = new BusinessLayer<EnglishModelDataContext>();
             var result = _business.List<eng_code>().Select(c => new { code=c.code,title=c.title }).ToList();
+            _business.Dispose();
             _business.RenderWrite(result);
         }
         private void RenderRoles(object Id)
@@ -318,7 +321,6 @@ namespace BRARALOR.administrator.core.handlers
                 user_id   = e.user_id,
                 role_id   = e.role_id,
                 username  = e.username.Decrypt(true),
-                password  = e.password.Decrypt(true),
                 email     = e.email.Decrypt(true),
                 startdate = e.startdate,
                 options   = e.options,

@@ -17,7 +17,7 @@ namespace BRARALOR.administrator.core.handlers
             {
                 var bc = new BusinessLayer<CoreModelDataContext>();
                 var data = bc.Deserialize<core_tag>(add_tag);
-                data.options = data.options.Trim();
+                if (data.options != null) data.options = data.options.Trim();
                 bc.InsertOrUpdate(data);
                 bc.Dispose();
                 context.Response.Write("Thực thi thành công !");

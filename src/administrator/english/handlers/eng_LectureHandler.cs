@@ -205,7 +205,7 @@ namespace BRARALOR.administrator.english.handlers
 
             dic.Add("format", format);
             dic.Add("table", table);
-            dic.Add("question", question.OrderBy(q => "title"));
+            dic.Add("question", question.OrderBy(q => ((Dictionary<string, object>)q)["title"]));
             dic.Add("code", code);
             layer.Dispose();
             layer.RenderWrite(dic);

@@ -25,9 +25,14 @@ namespace BRARALOR.administrator.english.handlers
                 var bl = new BusinessLayer<EnglishModelDataContext>();
                 var test = bl.Deserialize<eng_test>(add_test);
                 test.username = ticket.Name;
-                bl.InsertOrUpdate(test);
+                if (test.test_id == 0 || this.IsOwnTest(bl, test.test_id, ticket.Name))
+                {
+                    bl.InsertOrUpdate(test);
+                    context.Response.Write("Success");
+                }
+                else
+                    context.Response.Write("Error");
                 bl.Dispose();
-                context.Response.Write("Success");
             }
             //view
             string view_test = context.Request["view_test"];
@@ -75,9 +80,15 @@ namespace BRARALOR.administrator.english.handlers
                     part.question_id = string.Join(",", part.question_array_id);
                 else
                     part.question_id = string.Empty;
-                bl.InsertOrUpdate(part);
+                string username = Extension.GetTicket().Name;
+                if ((part.part_id == 0 || this.IsOwnPart(bl, part.part_id, username)) && this.IsOwnTest(bl, part.test_id, username))
+                {
+                    bl.InsertOrUpdate(part);
+                    context.Response.Write("Success");
+                }
+                else
+                    context.Response.Write("Error");
                 bl.Dispose();
-                context.Response.Write("Success");
             }
             //question
             string cmd = context.Request["cmd"];
@@ -199,7 +210,7 @@ namespace BRARALOR.administrator.english.handlers
             var format = bl.RenderArray<eng_format>("format", "title", null, new List<object>() { format_value });
             dataTable.Add("test", test);
             dataTable.Add("format", format);
-            dataTable.Add("question", question.OrderBy(q => "title"));
+            dataTable.Add("question", question.OrderBy(q => ((Dictionary<string, object>)q)["title"]));
             bl.Dispose();
             bl.RenderWrite(dataTable);
         }

@@ -41,10 +41,9 @@ namespace BRARALOR.administrator.english.level
                         ltrAddress.Text = HttpUtility.HtmlEncode(_profile.address);
                         ltrPhone.Text = HttpUtility.HtmlEncode(_profile.phone);
                     }
-                    // Both contexts are disposed only on this path, after the user was found.
-                    _coreLayer.Dispose();
                     _engLayer.Dispose();
                 }
+                _coreLayer.Dispose();
             }
 
         }

@@ -11,11 +11,9 @@ namespace BRARALOR.administrator.english.schedule
         /// Set on every load; 0 means no item number was given in the route, or it could not be
         /// read as a number.
         /// </summary>
-        public static int Id;
+        public int Id;
         protected void Page_Load(object sender, EventArgs e)
         {
-            // Reset first so the value from an earlier load is not kept when this route has no
-            // valid number.
             Id = 0;
             if (RouteData.Values["Id"] != null)
             {

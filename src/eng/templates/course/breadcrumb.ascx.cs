@@ -33,6 +33,7 @@ namespace BRARALOR.eng.templates.course
                     this.Page.MetaKeywords = obj.title;
                     this.Page.MetaDescription = obj.description;
                 }
+                ui.Dispose();
             }
         }
     }
