@@ -62,7 +62,7 @@ namespace BRARALOR.administrator.core.handlers
                         user = _business.Deserialize<core_user>(isAdd_User)
                     };
                     model.user.username = model.user.username.Encrypt(true);
-                    // The user's page no longer receives the password, so an empty one keeps the stored password.
+                    // The user form gets no password back, so an empty one keeps the stored password.
                     if (string.IsNullOrEmpty(model.user.password) && model.user.user_id > 0)
                         model.user.password = _business.Get<core_user>(u => u.user_id == model.user.user_id).password;
                     else
