@@ -312,7 +312,7 @@ namespace BRARALOR.eng.handlers
         // True when user is the name of the member logged in on this request.
         private bool IsMember(string user) {
             var ticket = Extension.GetTicket();
-            return ticket != null && !string.IsNullOrEmpty(user) && ticket.Name == user;
+            return ticket != null && ticket.Name == user;
         }
 
         // The user_id of the member logged in on this request, or 0.
